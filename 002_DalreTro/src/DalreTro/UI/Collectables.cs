@@ -1,0 +1,16 @@
+namespace DalreTro.UI
+{
+    using UnityEngine;
+
+    public class Collectables : MonoBehaviour
+    {
+        void Start()
+        {
+
+        }
+        void Update()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,18 @@
+namespace DalreTro.UI
+{
+    public struct DialogCloseEvent : UIEvent
+    {
+        private string mId;
+
+        public DialogCloseEvent(string id)
+        {
+            mId = id;
+        }
+
+        public string Id
+        {
+            get { return mId; }
+        }
+        
+    }
+}

@@ -1,0 +1,7 @@
+namespace DalreTro.UI
+{
+    public interface DialogComponent : UIComponent
+    {
+        bool IsVisible { get; }
+    }
+}

@@ -1,0 +1,12 @@
+namespace DalreTro.UI
+{
+    using UnityEngine;
+
+    public struct SignUpInfo : UIInfo
+    {
+        public string Id
+        {
+            get { return SignupScreen.ID; }
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using FB;
+
+namespace Facebook
+{
+    public class IOSFacebookLoader : CompiledFacebookLoader
+    {
+
+        protected override IFacebook fb
+        {
+            get
+            {
+                return FBComponentFactory.GetComponent<IOSFacebook>(IfNotExist.AddNew);
+            }
+        }
+    }
+}

@@ -1,0 +1,75 @@
+using UnityEngine;
+using DalreTro.UI;
+using UnityEngine.UI;
+
+public class PurchaseSuccessfulDialog : MonoBehaviour, DialogComponent
+{
+	public const string ID = "purchase successful";
+	public const string CLOSE = "close";
+	UIRoot uiRoot;
+	public GameObject background;
+	void Awake ()
+	{
+		uiRoot = GetComponentInParent<UIRoot> ();
+	}
+	
+	void OnEnable ()
+	{
+		background.gameObject.SetActive (true);
+		background.transform.SetAsFirstSibling ();
+	}
+	
+	void OnDisable ()
+	{
+		background.gameObject.SetActive (false);
+	}
+	
+	#region UIComponent implementation
+	
+	public void updateUI (UIInfo uiInfo)
+	{
+	}
+	
+	public void showUI (UIInfo uiInfo)
+	{
+		updateUI (uiInfo);
+		gameObject.SetActive (true);
+		gameObject.transform.SetAsLastSibling ();
+	}
+	
+	public void hideUI (UIInfo uiInfo)
+	{
+		gameObject.SetActive (false);
+		background.gameObject.SetActive (false);
+	}
+	
+	public bool IsVisible {
+		
+		get {
+			
+			return gameObject.activeInHierarchy;
+		}
+	}
+	
+	#endregion
+	
+	#region DialogComponent implementation
+	
+	public string Id {
+		
+		get {
+			
+			return ID;
+		}
+		
+	}
+	#endregion
+	
+	
+	public void OnClickClose ()
+	{
+		uiRoot.invokeEventListener (new PurchaseSuccessfulEvent (CLOSE));
+		gameObject.SetActive (false);
+	}
+	
+}

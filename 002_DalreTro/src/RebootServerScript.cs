@@ -1,0 +1,27 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using com.zalrenix.dalretro.sm;
+using DalreTro.UI;
+using com.zalrenix.dalretro.util;
+using com.zalrenix.dalretro.audio;
+
+public class RebootServerScript : MonoBehaviour {
+
+	private bool isServerRebooting;
+
+	IEnumerator SendRebootServerRequest()
+	{
+        using (WWW www = new WWW("http://203.0.113.10/unavailable.php"))
+        {
+            yield return www;
+
+            String id = "Game_Server_Connection";
+            UIManager.Instance.hideUI(ScreenInfo.AlertServerConnection(id));
+
+            UIManager.Instance.showUI(ScreenInfo.rebootingServer);
+        }
+	}
+}

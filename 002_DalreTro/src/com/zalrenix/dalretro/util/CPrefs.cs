@@ -1,0 +1,11 @@
+using UnityEngine;
+namespace com.zalrenix.dalretro.util
+{
+	public class CPrefs
+	{
+		public CPrefs ()
+		{
+
+		}
+	}
+}
