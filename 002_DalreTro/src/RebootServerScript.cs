@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using com.zalrenix.dalretro.sm;
 using DalreTro.UI;
 using com.zalrenix.dalretro.util;
 using com.zalrenix.dalretro.audio;

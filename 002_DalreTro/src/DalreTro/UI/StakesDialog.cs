@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
-using CasinoServer;
 using System.Collections.Generic;
 namespace DalreTro.UI
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using CasinoServer.singleplayer;
 /**
  * This class is responsible to display congratulations screen
  * */

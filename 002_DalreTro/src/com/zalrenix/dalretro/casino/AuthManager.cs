@@ -1,6 +1,5 @@
 using System;
 using com.zalrenix.dalretro.fb;
-using com.zalrenix.dalretro.nm;
 using com.zalrenix.dalretro.server;
 using com.zalrenix.dalretro.util;
 using com.zalrenix.server.simplejson;

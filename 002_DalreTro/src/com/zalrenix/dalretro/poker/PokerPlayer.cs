@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using DalreTro.UI;
-using DalreTro.Core;
 using com.zalrenix.dalretro.server;
 using com.zalrenix.dalretro.casino;
 using com.zalrenix.dalretro.data;

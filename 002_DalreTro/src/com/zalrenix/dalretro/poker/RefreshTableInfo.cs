@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using DalreTro.Core;
 using com.zalrenix.dalretro.util;
 using com.zalrenix.dalretro.data;
 using com.zalrenix.dalretro.casino;

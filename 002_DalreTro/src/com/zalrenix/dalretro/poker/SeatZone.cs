@@ -1,7 +1,6 @@
 using UnityEngine;
 using com.zalrenix.dalretro.casino;
 using DalreTro.UI;
-using DalreTro.Core;
 
 namespace com.zalrenix.dalretro.poker {
 	public class SeatZone : MonoBehaviour {

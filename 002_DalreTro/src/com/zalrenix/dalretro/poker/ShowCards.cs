@@ -1,5 +1,4 @@
 using UnityEngine;
-using DalreTro.Core;
 
 namespace com.zalrenix.dalretro.poker {
 	public class ShowCards : MonoBehaviour {

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System;
 using com.zalrenix.dalretro.casino;
-using DalreTro.Core;
 using com.zalrenix.dalretro.data;
 using com.zalrenix.dalretro.util;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DalreTro.Core;
 using com.zalrenix.dalretro.data;
 using com.zalrenix.dalretro.util;
 

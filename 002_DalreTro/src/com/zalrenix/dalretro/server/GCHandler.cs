@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using com.zalrenix.dalretro.card;
 using com.zalrenix.dalretro.poker;
-using com.zalrenix.server;
 using com.zalrenix.server.simplejson;
 using com.zalrenix.dalretro.casino;
 using com.zalrenix.dalretro.util;

@@ -137,7 +137,7 @@ namespace com.zalrenix.dalretro.ui{
         }
         private void SendArticlePurchaseRequest(int articleID) {
             DispatcherRequest dRequest;
-            string request = JsonTags.GetAvatarArticlePurchaseRequest(articleID + "").ToString();
+            string request = JsonTags.GetAvatarArticlePurchaseRequest(new[] { articleID + "" }).ToString();
             dRequest = new DispatcherRequest("avatar_buy_articles", request);
             GCDispatcher.Instance.SendRequest(dRequest);
         }

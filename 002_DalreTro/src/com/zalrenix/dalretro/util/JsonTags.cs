@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using PokerSharp;
 using com.zalrenix.dalretro.casino;
 using com.zalrenix.dalretro.data;
 using com.zalrenix.server.simplejson;

@@ -1,4 +1,3 @@
-using Multiplayer.util;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;

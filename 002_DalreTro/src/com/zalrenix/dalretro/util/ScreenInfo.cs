@@ -1,5 +1,5 @@
 using DalreTro.UI;
-using DalreTro.UI.DropDown;
+using static DalreTro.UI.DropDown;
 using com.zalrenix.dalretro.casino;
 using com.zalrenix.dalretro.data;
 using com.zalrenix.dalretro.ui;
@@ -8,9 +8,9 @@ using com.zalrenix.server.simplejson;
 using System.Collections.Generic;
 using UnityEngine;
 using System;
-using DalreTro.UI.EditAvtar.EditAvtarManager;
-using DalreTro.UI.LevelUpController;
-using DalreTro.UI.StoreManager;
+using static DalreTro.UI.EditAvtar.EditAvtarManager;
+using static DalreTro.UI.LevelUpController;
+using static DalreTro.UI.StoreManager;
 using com.zalrenix.dalretro.poker;
 
 namespace com.zalrenix.dalretro.util

@@ -32,7 +32,7 @@ namespace com.zalrenix.dalretro.utils
 		}
 
 		IEnumerator FetchAd(){
-			while (!Advertisement.isReady ())
+			while (!Advertisement.IsReady ())
 				yield return null;
 		}
 	}
