@@ -81,7 +81,7 @@ namespace DalreTro.UI {
 				return;	
 			}
 
-			foreach (KeyValuePair<string,Sprite> pair in imageFetcher.imgCache) {
+			foreach (KeyValuePair<string,Sprite> pair in new Dictionary<string,Sprite>(imageFetcher.imgCache)) {
 				int i = 0;
 				for(; i < newInfo.Length; i++) {
 					if (pair.Key == newInfo[i].Id) {

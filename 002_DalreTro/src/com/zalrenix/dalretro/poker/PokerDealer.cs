@@ -239,8 +239,8 @@ namespace com.zalrenix.dalretro.poker {
 			var pInfos = rTableInfo.playersInfo;
 
 			var seat = pInfos [rTableInfo.sbPlayerIndex].seatIndex;
-			bool isDealLeft = pInfos.ContainsKey (1) || pInfos.ContainsKey (2);
-			bool isDealRight = pInfos.ContainsKey (3) || pInfos.ContainsKey (4);
+			bool isDealLeft = pInfos.ContainsKey (rTableInfo.playerChart [1]) || pInfos.ContainsKey (rTableInfo.playerChart [2]);
+			bool isDealRight = pInfos.ContainsKey (rTableInfo.playerChart [4]) || pInfos.ContainsKey (rTableInfo.playerChart [5]);
 
 			if (UserInfo.Instance.playerInfo.isActive) {
 				TriggerDealerNormalAnimation (seat, isDealRight, isDealLeft);

@@ -372,6 +372,7 @@ namespace com.zalrenix.dalretro.server
                 {
                     try
                     {
+                        pInfo.actions.Clear();
                         var actionInfos = jRoot["possible_action_array"].AsArray.Childs;
                         foreach (var actionInfo in actionInfos)
                         {
@@ -698,7 +699,8 @@ namespace com.zalrenix.dalretro.server
             var achievedArray = collectablesAchieved.Childs;
             foreach (var collectable in achievedArray)
             {
-                string collectableDescription = C.GetAchievementDescription((string)collectable);
+                string collectableDescription;
+                UserInfo.Instance.playerInfo.collectablesDescription.TryGetValue((string)collectable, out collectableDescription);
                 CDebug.Sysouts.Log("Collectable : collectable : " + (string)collectable + " description : " + collectableDescription);
                 if (collectableDescription != null)
                 {
@@ -745,7 +747,7 @@ namespace com.zalrenix.dalretro.server
         private static void HandleRejoinTable(JSONNode jRoot)
         {
             CDebug.Poker.Log("Handle Rejoin Table : ");
-            if (jRoot["0"].AsInt == 0)
+            if (jRoot[JsonTags.STATUS_CODE].AsInt == 0)
             {
                 DalreTro.UI.UIManager.Instance.updateUI(ScreenInfo.GetRejoinDialogVisibiltyInfo(false));
             }

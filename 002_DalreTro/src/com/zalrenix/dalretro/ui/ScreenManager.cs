@@ -462,6 +462,7 @@ namespace com.zalrenix.dalretro.ui{
             uListener.AddListener(OnTryAgainButtonPressed);
             uListener.AddListener(StoreIABEvent);
             uListener.AddListener(ADDialogEvent);
+            uListener.AddListener(UpdateDialogEventHandler);
         }
 
         public void showResource(string resPath, ref GameObject resObj) {

@@ -286,7 +286,7 @@ namespace com.zalrenix.dalretro.util
             get
             {
                 PlayerInfo pInfo = UserInfo.Instance.playerInfo;
-                WorldRankInfo worldRank = new WorldRankInfo(new RankTabInfo(UserInfo.Instance.registeredAuthType == "fb" ? UserInfo.Instance.authId : string.Empty, UserInfo.Instance.playerInfo.image, pInfo.level, pInfo.name, pInfo.levelName, pInfo.bankRoll), GetRankTableInfo());
+                WorldRankInfo worldRank = new WorldRankInfo(new RankTabInfo(UserInfo.Instance.registeredAuthType == "fb" ? UserInfo.Instance.authId : string.Empty, UserInfo.Instance.playerInfo.image, pInfo.level, pInfo.playerName, pInfo.levelName, pInfo.bankRoll), GetRankTableInfo());
                 return new LeaderboardInfo(worldRank, UserProfile);
             }
         }
