@@ -52,7 +52,6 @@ namespace DalreTro.StandIn
         static void Listen(int port, Action<TcpClient> serve)
         {
             var listener = new TcpListener(IPAddress.Loopback, port);
-            listener.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
             listener.Start();
             listeners.Add(listener);
             new Thread(() =>

@@ -46,7 +46,7 @@ namespace com.zalrenix.server.client
 
             SocketAsyncEventArgs socketEventArg = new SocketAsyncEventArgs();
             socketEventArg.RemoteEndPoint = remoteIpEndpoint;
-            socketEventArg.Completed += (EventHandler<SocketAsyncEventArgs>)((s, e) =>
+            EventHandler<SocketAsyncEventArgs> onConnected = (s, e) =>
             {
                 if (e.SocketError == SocketError.Success)
                 {
@@ -61,8 +61,9 @@ namespace com.zalrenix.server.client
                     this.adaptor.DebugLog("Client Channel Failed to Connect .");
 
                 }
-            });
-            this.tcpSocket.ConnectAsync(socketEventArg);
+            };
+            socketEventArg.Completed += onConnected;
+            if (!this.tcpSocket.ConnectAsync(socketEventArg)) ThreadPool.QueueUserWorkItem(_ => onConnected(null, socketEventArg));
         }
 
         private void Receive()
@@ -76,16 +77,18 @@ namespace com.zalrenix.server.client
                     SocketAsyncEventArgs receiveArgs = new SocketAsyncEventArgs();
                     receiveArgs.RemoteEndPoint = this.tcpSocket.RemoteEndPoint;
                     receiveArgs.SetBuffer(new byte[MAX_BUFFER_SIZE], 0, MAX_BUFFER_SIZE);
-                    receiveArgs.Completed += (EventHandler<SocketAsyncEventArgs>)((s, e) =>
+                    EventHandler<SocketAsyncEventArgs> onReceived = (s, e) =>
                     {
-                        if (e.SocketError == SocketError.Success)
+                        if (e.SocketError == SocketError.Success && e.BytesTransferred > 0)
                         {
                             this.handleReceivedBuffer(e);
+                            this.Receive();
                         }
-                        this.Receive();
-                    });
+                        else if (this.tcpSocket != null) this.adaptor.OnConnect(false);
+                    };
+                    receiveArgs.Completed += onReceived;
 
-                    this.tcpSocket.ReceiveAsync(receiveArgs);
+                    if (!this.tcpSocket.ReceiveAsync(receiveArgs)) ThreadPool.QueueUserWorkItem(_ => onReceived(null, receiveArgs));
                 }
             }
         }
@@ -192,7 +195,7 @@ namespace com.zalrenix.server.client
                     var socketEvent = new SocketAsyncEventArgs();
                     socketEvent.RemoteEndPoint = tcpSocket.RemoteEndPoint;
                     socketEvent.UserToken = null;
-                    socketEvent.Completed += (EventHandler<SocketAsyncEventArgs>)((s, e) =>
+                    EventHandler<SocketAsyncEventArgs> onSent = (s, e) =>
                     {
                         if (e.SocketError != SocketError.Success)
                         {
@@ -205,9 +208,10 @@ namespace com.zalrenix.server.client
                                 adaptor.onSignOutSent();
                             }
                         }
-                    });
+                    };
+                    socketEvent.Completed += onSent;
                     socketEvent.SetBuffer(sendBuffer, 0, (int)streamLen);
-                    tcpSocket.SendAsync(socketEvent);
+                    if (!tcpSocket.SendAsync(socketEvent)) ThreadPool.QueueUserWorkItem(_ => onSent(null, socketEvent));
                 }
             }
 

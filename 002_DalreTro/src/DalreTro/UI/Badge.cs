@@ -1,0 +1,10 @@
+namespace DalreTro.UI
+{
+    public enum Badge
+    {
+        AMATEURE,
+        SEMI_PRO,
+        PRO,
+        EXPERT
+    }
+}

@@ -1,0 +1,7 @@
+namespace DalreTro.UI
+{
+    public interface UIEvent
+    {
+        string Id { get; }
+    }
+}

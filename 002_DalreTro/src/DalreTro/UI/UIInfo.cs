@@ -1,0 +1,7 @@
+namespace DalreTro.UI
+{
+    public interface UIInfo
+    {
+        string Id { get; }
+    }
+}

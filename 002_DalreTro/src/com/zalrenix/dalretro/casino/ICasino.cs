@@ -1,0 +1,6 @@
+namespace com.zalrenix.dalretro.casino
+{
+    public interface ICasino
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace com.zalrenix.dalretro.data
+{
+    public interface IData
+    {
+        void reset();
+    }
+}

@@ -1,0 +1,6 @@
+namespace com.zalrenix.dalretro.poker
+{
+    public interface IPoker
+    {
+    }
+}

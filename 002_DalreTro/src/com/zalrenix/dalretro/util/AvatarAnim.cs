@@ -1,0 +1,10 @@
+namespace com.zalrenix.dalretro.util
+{
+    public enum AvatarAnim
+    {
+        IDLE,
+        MANNEQUIN,
+        DEALER,
+        PLAYER
+    }
+}
