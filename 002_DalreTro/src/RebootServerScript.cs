@@ -13,7 +13,7 @@ public class RebootServerScript : MonoBehaviour {
 
 	IEnumerator SendRebootServerRequest()
 	{
-        using (WWW www = new WWW("http://203.0.113.10/unavailable.php"))
+        using (WWW www = new WWW("http://"+com.zalrenix.dalretro.data.NetworkData.Instance.webServerIP+"/unavailable.php"))
         {
             yield return www;
 

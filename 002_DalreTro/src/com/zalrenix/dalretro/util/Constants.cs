@@ -22,6 +22,7 @@ namespace com.zalrenix.dalretro.util
 	public static class C
 	{
 		public const int DEFAULT = -1;
+		public const byte RESPONSE_TYPE_IMMEDIATE = 1;
 		public const string DEALER_DISTRIBUTE_HOLE_CARDS = "distribute_hole_cards";
 		public const string DEALER_DISTRIBUTE_C_CARDS = "distribute_community_cards";
 		public const string THROW_COINS = "throw_coins";
