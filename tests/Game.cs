@@ -1,0 +1,79 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Runtime.Loader;
+using DalreTro.StandIn;
+using Xunit;
+
+[CollectionDefinition("game", DisableParallelization = true)]
+public class GameCollection { }
+
+// One run of the game from its start, as the start program builds it. Each run loads the game, the engine
+// stand-in and the scene into a context of its own, so that its static state is new, as in a new process;
+// the stand-in servers keep running across runs, as a real server would.
+public sealed class Game : IDisposable
+{
+    public static readonly int port = int.Parse(Environment.GetEnvironmentVariable("DALRETRO_TEST_PORT") ?? "47210");
+    static Game() { StandInServers.Start(port, port + 1, port + 2); }
+
+    sealed class Context : AssemblyLoadContext
+    {
+        protected override Assembly Load(AssemblyName name) =>
+            name.Name == "DalreTro" || name.Name == "Unity" || name.Name == "Start"
+                ? LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, name.Name + ".dll")) : null;
+    }
+
+    readonly Assembly game, unity, start;
+    public readonly string Data;
+
+    public Game(string data = null, string device = null)
+    {
+        Data = data ?? Directory.CreateTempSubdirectory("dalretro").FullName;
+        Environment.SetEnvironmentVariable("DALRETRO_DATA", Data);
+        Environment.SetEnvironmentVariable("DALRETRO_DEVICE_ID", device ?? Guid.NewGuid().ToString("N").Substring(0, 8));
+        var context = new Context();
+        start = context.LoadFromAssemblyName(new AssemblyName("Start"));
+        unity = context.LoadFromAssemblyName(new AssemblyName("Unity"));
+        game = context.LoadFromAssemblyName(new AssemblyName("DalreTro"));
+        var net = Get("com.zalrenix.dalretro.data.NetworkData", "Instance");
+        foreach (var f in new[] { "localServerIp", "onlineServerIp" }) net.GetType().GetField(f).SetValue(net, "127.0.0.1:" + port);
+        net.GetType().GetField("internetCheckingUrl").SetValue(net, "http://127.0.0.1:" + port + "/");
+        Call(start, "Scene", "Build");
+    }
+
+    public string Screen => (string)Call(unity, "UnityEngine.Host.Host", "Screen");
+
+    // Typed input, as a user types it into the start program; returns the screen after it.
+    public string Do(string line) => (string)Call(unity, "UnityEngine.Host.Host", "Execute", line);
+
+    public bool Shows(string text, float seconds = 15) => (bool)Call(unity, "UnityEngine.Host.Host", "WaitUntil",
+        (Func<bool>)(() => Screen.Contains(text)), seconds);
+
+    public void Wait(float seconds) => Call(unity, "UnityEngine.Host.Host", "Wait", seconds);
+
+    // A static member of the game or of a stand-in, e.g. Get("OpenIAB", "StandInPaid").
+    public object Get(string type, string member) => Member(type, member, false, null);
+    public void Set(string type, string member, object value) => Member(type, member, true, value);
+
+    Type Find(string type) => game.GetType(type) ?? unity.GetType(type) ?? start.GetType(type)
+        ?? throw new ArgumentException(type);
+
+    object Member(string type, string member, bool set, object value)
+    {
+        var t = Find(type);
+        const BindingFlags all = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static;
+        var f = t.GetField(member, all);
+        if (f != null) { if (set) f.SetValue(null, value); return f.GetValue(null); }
+        var p = t.GetProperty(member, all);
+        if (set) p.SetValue(null, value);
+        return p.GetValue(null);
+    }
+
+    object Call(Assembly a, string type, string method, params object[] args)
+    {
+        try { return (a.GetType(type) ?? throw new ArgumentException(type)).GetMethod(method).Invoke(null, args); }
+        catch (TargetInvocationException e) { throw e.InnerException; }
+    }
+
+    public void Dispose() => Call(unity, "UnityEngine.Host.Host", "Reset");
+}
