@@ -26,19 +26,35 @@ public sealed class Game : IDisposable
     readonly Assembly game, unity, start;
     public readonly string Data;
 
-    public Game(string data = null, string device = null)
+    public Game(string data = null, string device = null, Action<Game> build = null)
     {
         Data = data ?? Directory.CreateTempSubdirectory("dalretro").FullName;
         Environment.SetEnvironmentVariable("DALRETRO_DATA", Data);
         Environment.SetEnvironmentVariable("DALRETRO_DEVICE_ID", device ?? Guid.NewGuid().ToString("N").Substring(0, 8));
+        // BinaryFormatter keeps the types it resolved by name: a new start resolves them in its own context.
+        foreach (var t in Type.GetType("System.Runtime.Serialization.Formatters.Binary.NameCache, System.Runtime.Serialization.Formatters").Assembly.GetTypes())
+            foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.NonPublic))
+                if (!t.ContainsGenericParameters) (f.GetValue(null) as System.Collections.IDictionary)?.Clear();
         var context = new Context();
+        context.EnterContextualReflection();
         start = context.LoadFromAssemblyName(new AssemblyName("Start"));
         unity = context.LoadFromAssemblyName(new AssemblyName("Unity"));
         game = context.LoadFromAssemblyName(new AssemblyName("DalreTro"));
-        var net = Get("com.zalrenix.dalretro.data.NetworkData", "Instance");
-        foreach (var f in new[] { "localServerIp", "onlineServerIp" }) net.GetType().GetField(f).SetValue(net, "127.0.0.1:" + port);
-        net.GetType().GetField("internetCheckingUrl").SetValue(net, "http://127.0.0.1:" + port + "/");
+        foreach (var f in new[] { "localServerIp", "onlineServerIp" }) Setting("NetworkData", f, "127.0.0.1:" + port);
+        Online(true);
+        build?.Invoke(this);
         Call(start, "Scene", "Build");
+    }
+
+    // The internet check answers, or points at a closed port.
+    public void Online(bool online) =>
+        Setting("NetworkData", "internetCheckingUrl", "http://127.0.0.1:" + (online ? port : 1) + "/");
+
+    // A field of one of the game's settings assets.
+    public void Setting(string asset, string field, object value)
+    {
+        var data = Get("com.zalrenix.dalretro.data." + asset, "Instance");
+        data.GetType().GetField(field).SetValue(data, value);
     }
 
     public string Screen => (string)Call(unity, "UnityEngine.Host.Host", "Screen");
@@ -48,6 +64,27 @@ public sealed class Game : IDisposable
 
     public bool Shows(string text, float seconds = 15) => (bool)Call(unity, "UnityEngine.Host.Host", "WaitUntil",
         (Func<bool>)(() => Screen.Contains(text)), seconds);
+
+    public void SignInAsGuest()
+    {
+        Assert.True(Shows("[SignupScreen]"), Screen);
+        Do("tap SignupScreen handleGuestSignIn");
+        Do("tap SignupScreen handleMaleSelection");
+        Assert.True(Shows("[MainScreen]"), Screen);
+    }
+
+    public void JoinTable()
+    {
+        SignInAsGuest();
+        Do("tap MainScreen OnClickCashGame");
+        Do("tap LeaderboardManager handleVisitCasino");
+        Do("tap VisitCasino onVisitCasinoComplete");
+        Assert.True(Shows("[StakesDialog]"), Screen);
+        Do("tap StakesDialog onSelectStakes");
+        Do("tap buyInSlider/CustomSlider onUp");
+        Do("tap StakesDialog OnSelectBuyIn");
+        Assert.True(Shows("[HudManager]"), Screen);
+    }
 
     public void Wait(float seconds) => Call(unity, "UnityEngine.Host.Host", "Wait", seconds);
 
@@ -75,5 +112,10 @@ public sealed class Game : IDisposable
         catch (TargetInvocationException e) { throw e.InnerException; }
     }
 
-    public void Dispose() => Call(unity, "UnityEngine.Host.Host", "Reset");
+    // The game ends as Unity ends it: PlayerPrefs saved, every object destroyed.
+    public void Dispose()
+    {
+        Call(unity, "UnityEngine.PlayerPrefs", "Save");
+        Call(unity, "UnityEngine.Host.Host", "Reset");
+    }
 }
