@@ -60,19 +60,28 @@ public static class Scene
         var hz = hud.gameObject.AddComponent<HudZone>();
         hz.settingManager = settings;
         hz.playerProfiles = Many<PlayerProfile>("player_profile_", PokerData.Instance.maxSeat, hud.transform);
-        foreach (var p in hz.playerProfiles) p.cards = Many<Image>("card_", 2, p.transform);
+        foreach (var p in hz.playerProfiles)
+        {
+            p.cards = Many<Image>("card_", 2, p.transform);
+            p.gameObject.AddComponent<Button>().onClick.AddListener(() => hud.OnClickPlayerProfile(p));
+            p.gameObject.AddComponent<Press>();
+        }
         hz.actionControls = Many<PokerActionManager>("action_", PlayerAction.NONE, hud.transform);
         foreach (var a in hz.actionControls) a.gameObject.SetActive(false);
         hz.potAmount = Go("pot_amount", hud.transform, false);
         Add<Text>("pot_money", hz.potAmount.transform);
         Wire(hz).myProfileToggler.gameObject.SetActive(false);
         Wire(hud);
-        hud.sound = new Sprite[2]; hud.music = new Sprite[2];
+        hud.sound = new[] { new Sprite(), new Sprite() }; hud.music = new[] { new Sprite(), new Sprite() };
+        hud.soundToggle.gameObject.AddComponent<SoundToggle>();
+        hud.musicToggle.gameObject.AddComponent<SoundToggle>().isMusic = true;
         var dialogs = Wire(Add<HudDialogManager>("hud_dialogs", hud.transform).GetComponent<HudDialogZone>());
         foreach (var d in new Component[] { dialogs.background, dialogs.chatDialog, dialogs.helpDialog, dialogs.exitDialog }) d.gameObject.SetActive(false);
         var chat = Add<ChatManager>("chat", dialogs.chatDialog);
         chat.maxMessageLength = 40;
         chat.messagePrefab.gameObject.AddComponent<Button>();
+        chat.messagePrefab.gameObject.AddComponent<Press>();
+        chat.chatInputField.gameObject.AddComponent<Keys>();
         Add<Text>("text", chat.messagePrefab);
 
         var purchased = Add<PurchaseSuccessfulDialog>("purchase_successful", canvas, active: false);
@@ -87,6 +96,7 @@ public static class Scene
         ShopItem(edit.accessoriesPrefab, "Accessory");
         edit.skinPrefab.AddComponent<Image>();
         edit.skinPrefab.AddComponent<Button>();
+        edit.skinPrefab.AddComponent<Press>();
         Add<Image>("color", edit.skinPrefab.transform);
         var spin = Add<LevelUpController>("level_up", canvas, active: false);
         spin.valuesOnWheel = Many<Text>("value_", 10, spin.transform);
@@ -99,15 +109,17 @@ public static class Scene
         ach.collectables = Many<Achievement>("collectable_", 10, ach.transform);
         ach.mileStones = Many<Achievement>("milestone_", 13, ach.transform);
         zone.achievementDialog = (RectTransform)ach.transform;
-        Steps(Add<RejoinDialog>("rejoin_dialog", canvas, active: false).buyInSlider);
-        Add<UserProfileDialog>("user_profile_dialog", canvas, active: false);
+        Steps(Add<RejoinDialog>("rejoin_dialog", canvas, active: false).buyInSlider).maxValue = 200;
+        Add<UserProfileDialog>("user_profile_dialog", canvas, active: false).mileStonePicPrefab.AddComponent<Image>();
         Add<WatchVedioDialog>("watch_video", canvas, active: false);
         Add<InsufficientChipsDialog>("insufficient_chips", canvas, active: false);
         Add<ChipsPurchaseDialog>("chips_purchased", canvas, active: false);
         Add<FacebookLoginBonusDialog>("facebook_bonus", canvas, active: false);
         Add<UpgradePopup>("upgrade_popup", canvas, active: false);
         Add<ServerMaintenece>("server_maintenance", canvas, active: false);
-        Add<DealerMessage>("dealer_message", canvas, active: false).container = (RectTransform)canvas;
+        var dealerMessage = Add<DealerMessage>("dealer_message", canvas);
+        dealerMessage.container = (RectTransform)canvas;
+        dealerMessage.maxStayTime = 3;
         Add<DropDown>("drop_down", zone.nonInteractableCanvas.transform, active: false);
         zone.exitDialog = Add<ExitDialog>("exit_dialog", canvas, active: false).gameObject;
         zone.alertDialogPrefab = (RectTransform)Wire(Asset(CResrcPath.ALERT_SCREEN).AddComponent<AlertDialog>()).transform;
@@ -217,8 +229,9 @@ public static class Scene
     {
         item.AddComponent<Image>();
         item.AddComponent<Button>();
+        item.AddComponent<Press>();
         Add<Image>(image, item.transform);
-        Add<Text>("buy_txt", Add<Button>("buy_btn", item.transform).transform).text = "BUY";
+        Add<Text>("buy_txt", Add<Press>("buy_btn", item.transform).gameObject.AddComponent<Button>().transform).text = "BUY";
         Add<Text>("price", Go("price_tag", item.transform).transform).text = "0";
     }
 
@@ -230,6 +243,9 @@ public static class Scene
         Host.RegisterPrefab(path, go);
         return go;
     }
+
+    // A reference named *Prefab holds a template out of the scene; any other holds a child.
+    static GameObject Slot(string name, Component c) { return name.EndsWith("Prefab") ? Asset(name) : Go(name, c.transform); }
 
     static T[] Many<T>(string prefix, int n, Transform parent) where T : Component
     {
@@ -265,8 +281,8 @@ public static class Scene
             var t = f.FieldType;
             var v = f.GetValue(c);
             if (v is UnityEngine.Object o ? o != null : v != null) continue;
-            if (t == typeof(GameObject)) f.SetValue(c, Go(f.Name, c.transform));
-            else if (t == typeof(Transform) || t == typeof(RectTransform)) f.SetValue(c, Go(f.Name, c.transform).transform);
+            if (t == typeof(GameObject)) f.SetValue(c, Slot(f.Name, c));
+            else if (t == typeof(Transform) || t == typeof(RectTransform)) f.SetValue(c, Slot(f.Name, c).transform);
             else if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && depth < 3)
                 f.SetValue(c, Wire(Go(f.Name, c.transform).AddComponent(t), depth + 1));
             else if (t.IsArray) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
@@ -276,4 +292,16 @@ public static class Scene
         }
         return c;
     }
+}
+
+// A pointer click on the button beside it, as typed input: tap <object>/Press Click.
+public class Press : MonoBehaviour
+{
+    public void Click() { GetComponent<Button>().onClick.Invoke(); }
+}
+
+// Typing into the input field beside it, as typed input: tap <object>/Keys Type "<text>".
+public class Keys : MonoBehaviour
+{
+    public void Type(string text) { GetComponent<InputField>().text = text; }
 }

@@ -12,14 +12,19 @@ public class FetchImages : MonoBehaviour
     {
         if (string.IsNullOrEmpty(imageURL))
             return;
-        StartCoroutine(FbUtil.LoadPictureUrl(imageURL, delegate(Texture texture)
+        FB.API(imageURL, Facebook.HttpMethod.GET, result =>
         {
-            if (texture != null)
+            if (result.Error != null)
+                return;
+            StartCoroutine(FbUtil.LoadPictureUrl(FbUtil.DeserializePictureURLString(result.Text), delegate(Texture texture)
             {
-                imgCache[playerId] = Sprite.Create((Texture2D)texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
-                onFetched();
-            }
-        }));
+                if (texture != null)
+                {
+                    imgCache[playerId] = Sprite.Create((Texture2D)texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+                    onFetched();
+                }
+            }));
+        });
     }
 
     public void remove(string key)

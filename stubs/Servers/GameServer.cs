@@ -237,10 +237,10 @@ namespace DalreTro.StandIn
                     int gender = (int)Long(q["avatar_type"]), articleType = (int)Long(q["article_type_code"]);
                     r["article_type_code"] = articleType.ToString();
                     r["avatar_type"] = gender;
-                    r["articles"] = new JsonArray(Enumerable.Range(1, ARTICLE_PRICES.Length).Select(k => (JsonNode)new JsonObject
+                    r["articles"] = new JsonArray(Enumerable.Range(1, ArticleCount(gender, articleType)).Select(k => (JsonNode)new JsonObject
                     {
                         ["article_id"] = ArticleId(gender, articleType, k), ["element"] = 1, ["render"] = 0, ["material"] = k,
-                        ["price"] = ARTICLE_PRICES[k - 1], ["desc"] = ARTICLE_TYPES[Math.Clamp(articleType, 0, 6)] + " " + k
+                        ["price"] = ARTICLE_PRICES[(k - 1) % ARTICLE_PRICES.Length], ["desc"] = ARTICLE_TYPES[Math.Clamp(articleType, 0, 6)] + " " + k
                     }).ToArray());
                     break;
                 case "avatar_owned_articles":
@@ -262,8 +262,8 @@ namespace DalreTro.StandIn
                     r["status_message"] = "purchase " + Str(q["purchase_token"]) + " could not be verified";
                     break;
                 case "update_inquiry":
-                    r["is_available"] = false;
-                    r["play_store_link"] = "";
+                    r["is_available"] = !string.IsNullOrEmpty(StandInServers.UpdateLink);
+                    r["play_store_link"] = StandInServers.UpdateLink ?? "";
                     break;
                 case "update_bonus":
                     r["status_code"] = 1;
@@ -336,8 +336,7 @@ namespace DalreTro.StandIn
             c.Respond(Conn.JOIN, 0, JoinOk(t));
             t.SendState(p);
             Player house = NewHouse(t, p.userData);
-            t.Sit(house, 1, amount);
-            t.Joined(house);
+            t.Later(0.3, () => { t.Sit(house, 1, amount); t.Joined(house); });
             t.Later(1, t.TryStart);
         }
 
@@ -428,10 +427,13 @@ namespace DalreTro.StandIn
 
         static int ArticleId(int gender, int type, int k) => gender * 100 + type * 10 + k;
 
+        // As many articles as the game's art strips hold: a girl has 2 long and 8 short hair styles.
+        static int ArticleCount(int gender, int type) => gender == 1 && type == 3 ? 8 : gender == 1 && type == 4 ? 2 : 3;
+
         static long ArticlePrice(int id)
         {
             int gender = id / 100, type = id / 10 % 10, k = id % 10;
-            return gender > 1 || type < 1 || type > 6 || k < 1 || k > ARTICLE_PRICES.Length ? -1 : ARTICLE_PRICES[k - 1];
+            return gender > 1 || type < 1 || type > 6 || k < 1 || k > ArticleCount(gender, type) ? -1 : ARTICLE_PRICES[(k - 1) % ARTICLE_PRICES.Length];
         }
 
         public static IEnumerable<string> MilestoneCodes => new[] { 2, 3, 4, 5, 7, 8, 9, 10, 11, 12, 13, 14, 15 }.Select(c => c.ToString());

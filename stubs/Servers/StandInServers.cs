@@ -13,6 +13,7 @@ namespace DalreTro.StandIn
     {
         internal static readonly object gate = new object();
         internal static World world;
+        public static string UpdateLink = Environment.GetEnvironmentVariable("DALRETRO_UPDATE_LINK");
         static readonly List<TcpListener> listeners = new List<TcpListener>();
         static readonly List<TcpClient> clients = new List<TcpClient>();
 
@@ -160,7 +161,7 @@ namespace DalreTro.StandIn
             }
             else if (path == "/")
                 body = Encoding.UTF8.GetBytes("<html><body>DalreTro</body></html>");
-            else if (path.StartsWith("/bots/") && path.EndsWith(".png"))
+            else if ((path.StartsWith("/bots/") || path.StartsWith("/fb/")) && path.EndsWith(".png"))
             {
                 type = "image/png";
                 body = png;

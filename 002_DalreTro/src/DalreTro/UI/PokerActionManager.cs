@@ -9,6 +9,7 @@ namespace DalreTro.UI
         public PlayerAction playerAction;
 
         private UIRoot uiRoot;
+        private PlayerAction preAction;
 
         void Awake()
         {
@@ -17,6 +18,14 @@ namespace DalreTro.UI
 
         public void showPossibleActions(bool show, PlayerAction action)
         {
+            if (!show && playerAction != PlayerAction.NULL)
+            {
+                // Once the turn is over the button stays as a toggle to pre-select its action.
+                preAction = playerAction;
+                playerAction = action;
+                actionText.text = "[ ] " + preAction.action.ToUpper();
+                return;
+            }
             playerAction = action;
             if (show)
                 actionText.text = action.action.ToUpper() + (action.amount > 0 ? " $" + action.amount : string.Empty);
@@ -30,7 +39,8 @@ namespace DalreTro.UI
 
         public void OnPreSelect(bool active)
         {
-            uiRoot.invokeEventListener(new PlayerPreDecisionEvent(active, playerAction));
+            actionText.text = (active ? "[x] " : "[ ] ") + preAction.action.ToUpper();
+            uiRoot.invokeEventListener(new PlayerPreDecisionEvent(active, preAction));
         }
     }
 

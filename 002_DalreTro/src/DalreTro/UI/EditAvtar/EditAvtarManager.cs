@@ -352,7 +352,8 @@ namespace DalreTro.UI.EditAvtar
     {
       if ( button.transform.FindChild( "buy_btn" ).FindChild( "buy_txt" ).GetComponent<Text>().text.ToUpper() == "BUY" )
       {
-        root.invokeEventListener( new EditAvtarDefaultCodeEvent( int.Parse( button.name ), -1, -1, ref defaultInfo,true ) );
+        EditAvatarOutfitInfo unpaid = defaultInfo;
+        root.invokeEventListener( new EditAvtarDefaultCodeEvent( int.Parse( button.name ), -1, -1, ref unpaid,true ) );
       }
       else
       {
@@ -398,7 +399,8 @@ namespace DalreTro.UI.EditAvtar
     {
       if ( button.transform.FindChild( "buy_btn" ).FindChild( "buy_txt" ).GetComponent<Text>().text.ToUpper() == "BUY" )
       {
-        root.invokeEventListener( new EditAvtarDefaultCodeEvent( -1, int.Parse( button.name ), -1, ref defaultInfo,true ) );
+        EditAvatarOutfitInfo unpaid = defaultInfo;
+        root.invokeEventListener( new EditAvtarDefaultCodeEvent( -1, int.Parse( button.name ), -1, ref unpaid,true ) );
       }
       else
       {

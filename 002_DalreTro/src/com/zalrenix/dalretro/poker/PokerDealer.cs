@@ -88,6 +88,7 @@ namespace com.zalrenix.dalretro.poker {
 
 
 		void handleRefreshTable() {
+			if (deckObj == null) return;
 			updateTableCards ();
 			placeTableButton ();
 

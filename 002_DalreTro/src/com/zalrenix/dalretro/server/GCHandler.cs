@@ -1087,6 +1087,7 @@ namespace com.zalrenix.dalretro.server
                 PlayerInfo player = UserInfo.Instance.playerInfo;
                 player.spinsAvail = jRoot["free_spin_count"].AsInt;
                 player.bankRoll = jRoot["bankroll"].AsDouble;
+                player.spinClaimTime = jRoot["spin_claim_time"].AsLong;
 
                 DalreTro.UI.UIManager.Instance.updateUI(ScreenInfo.UpdateLevelUpScreen(player.spinsAvail,
                     jRoot["spin_claim_time"].AsLong));
@@ -1290,6 +1291,7 @@ namespace com.zalrenix.dalretro.server
                 }
 
                 avatarArticles.SaveData();
+                UserInfo.Instance.playerInfo.avatarInfo.info = C.ArticleInfo;
                 SetUserData(); // save the user data.
                 DalreTro.UI.UIManager.Instance.updateUI(ScreenInfo.EditAvatarOutfitInfo(true));
                 DalreTro.UI.UIManager.Instance.updateUI(ScreenInfo.MainScreen);

@@ -149,7 +149,7 @@ public class AvatarMannequin :MonoBehaviour
 
 	public void OnPurchaseDone(){
 		CDebug.Sysouts.Log("B : "+com.zalrenix.dalretro.casino.UserInfo.Instance.playerInfo.avatarInfo.info);
-		UseDress (tempAvatarCode);
+		UseDress (C.ArticleInfo);
 		CDebug.Sysouts.Log("A : "+com.zalrenix.dalretro.casino.UserInfo.Instance.playerInfo.avatarInfo.info);
 	}
 
