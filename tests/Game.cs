@@ -62,8 +62,15 @@ public sealed class Game : IDisposable
     // Typed input, as a user types it into the start program; returns the screen after it.
     public string Do(string line) => (string)Call(unity, "UnityEngine.Host.Host", "Execute", line);
 
-    public bool Shows(string text, float seconds = 15) => (bool)Call(unity, "UnityEngine.Host.Host", "WaitUntil",
-        (Func<bool>)(() => Screen.Contains(text)), seconds);
+    public bool Shows(string text, float seconds = 15) => Until(() => Screen.Contains(text), seconds);
+
+    // Runs the game (real time) until done() holds.
+    public bool Until(Func<bool> done, float seconds = 15) => (bool)Call(unity, "UnityEngine.Host.Host", "WaitUntil", done, seconds);
+
+    // A field of the signed-in player as the client holds it (UserInfo.Instance.playerInfo).
+    public object Player(string field) => PlayerInfo.GetType().GetField(field).GetValue(PlayerInfo);
+    public void SetPlayer(string field, object value) => PlayerInfo.GetType().GetField(field).SetValue(PlayerInfo, value);
+    object PlayerInfo => Get("com.zalrenix.dalretro.casino.UserInfo", "Instance") is var user ? user.GetType().GetField("playerInfo").GetValue(user) : null;
 
     public void SignInAsGuest()
     {

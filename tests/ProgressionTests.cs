@@ -7,21 +7,10 @@ using Xunit;
 [Collection("game")]
 public class ProgressionTests
 {
-    static object PlayerInfo(Game game)
-    {
-        var user = game.Get("com.zalrenix.dalretro.casino.UserInfo", "Instance");
-        return user.GetType().GetField("playerInfo").GetValue(user);
-    }
-
-    // A field of the signed-in player as the client holds it.
-    static object Player(Game game, string field) => PlayerInfo(game).GetType().GetField(field).GetValue(PlayerInfo(game));
-
-    static void SetPlayer(Game game, string field, object value) => PlayerInfo(game).GetType().GetField(field).SetValue(PlayerInfo(game), value);
-
-    static double Bankroll(Game game) => (double)Player(game, "bankRoll");
+    static double Bankroll(Game game) => (double)game.Player("bankRoll");
 
     // The outfit the player wears (what set_user_data saves), and its dress part: element#render#material.
-    static string Outfit(Game game) { var a = Player(game, "avatarInfo"); return (string)a.GetType().GetField("info").GetValue(a); }
+    static string Outfit(Game game) { var a = game.Player("avatarInfo"); return (string)a.GetType().GetField("info").GetValue(a); }
 
     static string Dress(string outfit) => string.Join("#", outfit.Split('#')[1..4]);
 
@@ -33,12 +22,6 @@ public class ProgressionTests
         var add = ev.GetType().GetMethod("AddListener");
         add.Invoke(ev, new object[] { Delegate.CreateDelegate(add.GetParameters()[0].ParameterType, seen, typeof(List<string>).GetMethod("Add")) });
         return seen;
-    }
-
-    static void Until(Game game, Func<bool> done, float seconds = 15)
-    {
-        for (var end = DateTime.Now.AddSeconds(seconds); !done() && DateTime.Now < end;) game.Wait(0.05f);
-        Assert.True(done(), game.Screen);
     }
 
     static void SpinTheWheel(Game game)
@@ -106,12 +89,12 @@ public class ProgressionTests
         game.Do("tap LevelUpController OnClickCross");
         // The timer runs from the last claim the client holds: a claim a day old makes it end now. The server
         // keeps its own claim time and refuses the early spin.
-        SetPlayer(game, "spinClaimTime", DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - 24L * 3600 * 1000);
+        game.SetPlayer("spinClaimTime", DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - 24L * 3600 * 1000);
         var seen = Responses(game);
         game.Do("tap MainScreen OnClickFreeSpin");
         Assert.True(game.Shows("SPINS AVAILABLE"), game.Screen);
-        Until(game, () => seen.Contains("claim_spin_reward_by_time"));
-        Assert.Equal(0, (int)Player(game, "spinsAvail"));
+        Assert.True(game.Until(() => seen.Contains("claim_spin_reward_by_time")), game.Screen);
+        Assert.Equal(0, (int)game.Player("spinsAvail"));
     }
 
     [Fact]
@@ -119,7 +102,7 @@ public class ProgressionTests
     {
         using var game = new Game();
         game.SignInAsGuest();
-        SetPlayer(game, "spinClaimTime", DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - 3 * 24L * 3600 * 1000);
+        game.SetPlayer("spinClaimTime", DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - 3 * 24L * 3600 * 1000);
         SpinTheWheel(game);
         game.Do("tap LevelUpController OnClickCross");
         Assert.Contains("23 : 59 :", game.Do("tap MainScreen OnClickFreeSpin"));
@@ -146,7 +129,7 @@ public class ProgressionTests
         Assert.Contains("Fb" + id, game.Do("tap MainScreen OnClickCashGame"));
         Assert.Contains("[WorldRank]", game.Screen);
         var cache = (IDictionary)SceneField(game, "image_fetcher", "FetchImages", "imgCache");
-        Until(game, () => cache.Contains(id));
+        Assert.True(game.Until(() => cache.Contains(id)), game.Screen);
         game.Do("tap LeaderboardManager onClickBackBTn");
         // The next ranking leaves this player out: the cached picture goes with the row.
         var rows = (IList)game.Get("com.zalrenix.dalretro.data.ServerData", "Instance").GetType().GetField("leaderBoardList")
@@ -168,10 +151,10 @@ public class ProgressionTests
         Assert.True(game.Shows("[MainScreen]"), game.Screen);
         string screen = game.Do("tap MainScreen OnClickUserProfile");
         Assert.Contains("[UserProfileDialog]", screen);
-        Assert.Contains((string)Player(game, "playerName"), screen);
+        Assert.Contains((string)game.Player("playerName"), screen);
         Assert.Contains("LEVEL 1", screen);
         Assert.Contains(Bankroll(game).ToString(), screen);
-        Assert.True(screen.Contains("\n    " + Player(game, "total_hands_won") + "\n"), screen);
+        Assert.True(screen.Contains("\n    " + game.Player("total_hands_won") + "\n"), screen);
     }
 
     [Fact]
@@ -187,13 +170,13 @@ public class ProgressionTests
         Assert.True(game.Shows("[PurchaseSuccessfulDialog]"), game.Screen);
         Assert.Equal(48000, Bankroll(game));
         Assert.NotEqual(Dress(worn), Dress(Outfit(game)));
-        Until(game, () => seen.Contains("set_user_data"));
+        Assert.True(game.Until(() => seen.Contains("set_user_data")), game.Screen);
         seen.Clear();
         game.Do("tap skinContainer/2/Press Click");
-        Until(game, () => seen.Contains("set_user_data"));
+        Assert.True(game.Until(() => seen.Contains("set_user_data")), game.Screen);
         Assert.Contains("    FEMALE\n", game.Screen);
         Assert.Contains("    MALE\n", game.Do("tap EditAvtarManager OnClickFemaleBtn"));
-        Assert.Equal(1, (int)Player(game, "avatarInfo").GetType().GetField("typeIndex").GetValue(Player(game, "avatarInfo")));
+        Assert.Equal(1, (int)game.Player("avatarInfo").GetType().GetField("typeIndex").GetValue(game.Player("avatarInfo")));
     }
 
     [Fact]
@@ -270,7 +253,7 @@ public class ProgressionTests
         game.Set("OnePF.OpenIAB", "StandInPaid", true);
         game.Do("tap MainScreen OnClickStore");
         game.Do("tap StoreManager BuyProduct chips_1");
-        Until(game, () => seen.Contains("verify_purchase"));
+        Assert.True(game.Until(() => seen.Contains("verify_purchase")), game.Screen);
         Assert.Equal(50000, Bankroll(game));
         Assert.True(string.IsNullOrEmpty((string)game.Get("com.zalrenix.dalretro.util.C", "IABToken")));
     }
@@ -289,7 +272,7 @@ public class ProgressionTests
         using var second = new Game(data, device);
         var seen = Responses(second);
         Assert.True(second.Shows("[MainScreen]"), second.Screen);
-        Until(second, () => seen.Contains("verify_purchase"));
+        Assert.True(second.Until(() => seen.Contains("verify_purchase")), second.Screen);
         Assert.True(string.IsNullOrEmpty((string)second.Get("com.zalrenix.dalretro.util.C", "IABToken")));
     }
 
@@ -302,7 +285,7 @@ public class ProgressionTests
         game.Do("tap suitsContainer/2/buy_btn/Press Click");
         Assert.Contains("[WatchVedioDialog]", game.Do("tap InsufficientChipsDialog OnClickGetFree"));
         game.Do("tap WatchVedioDialog OnClickWatchVedio");
-        Until(game, () => Bankroll(game) == 50500);
+        Assert.True(game.Until(() => Bankroll(game) == 50500), game.Screen);
         Assert.DoesNotContain("[WatchVedioDialog]", game.Screen);
     }
 
@@ -339,7 +322,7 @@ public class ProgressionTests
             var seen = Responses(game);
             game.Do("tap UpgradePopup onClickInstallNow");
             Assert.Equal(StandInServers.UpdateLink, game.Get("UnityEngine.Application", "openedURL"));
-            Until(game, () => seen.Contains("update_bonus"));
+            Assert.True(game.Until(() => seen.Contains("update_bonus")), game.Screen);
         }
         finally { StandInServers.UpdateLink = null; }
     }
