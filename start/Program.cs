@@ -16,6 +16,7 @@ public static class Program
             var net = com.zalrenix.dalretro.data.NetworkData.Instance;
             net.localServerIp = net.onlineServerIp = "127.0.0.1:" + web;
             net.internetCheckingUrl = "http://127.0.0.1:" + web + "/";
+            FB.StandInPictureUrl = "http://127.0.0.1:" + web + "/fb/picture.png";
         }
         Scene.Build();
         Host.Wait(1);

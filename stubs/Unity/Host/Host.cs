@@ -20,7 +20,7 @@ namespace UnityEngine.Host
         public static void Wait(float seconds)
         {
             float end = Time.time + seconds - 0.0001f;
-            while (Time.time < end) { Frame(); Thread.Sleep(1); }
+            while (Time.time < end) { Frame(); Thread.Sleep((int)(DeltaTime * 1000)); }
         }
 
         public static bool WaitUntil(Func<bool> cond, float realSeconds = 10)
