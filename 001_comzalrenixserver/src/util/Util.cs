@@ -17,7 +17,7 @@ namespace com.zalrenix.server.util
             JSONClass jsonObj = new JSONClass();
             foreach (KeyValuePair<string, object> pair in dict)
             {
-                jsonObj.Add(pair.Key, pair.Value is int ? new JSONData((int)pair.Value) : (JSONNode)(pair.Value?.ToString()));
+                jsonObj.Add(pair.Key, pair.Value as JSONNode ?? (pair.Value is int ? new JSONData((int)pair.Value) : (JSONNode)(pair.Value?.ToString())));
             }
             return jsonObj;
         }
