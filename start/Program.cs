@@ -9,6 +9,7 @@ public static class Program
     public static void Main(string[] args)
     {
         bool servers = Array.IndexOf(args, "--no-servers") < 0;
+        args = Array.FindAll(args, a => a != "--no-servers");
         int Port(int i, int d) => args.Length > i && int.TryParse(args[i], out int p) ? p : d;
         if (servers) StandInServers.Start(Port(0, 47210), Port(1, 47211), Port(2, 47212));
         if (args.Length > 0 && int.TryParse(args[0], out int web))

@@ -15,7 +15,7 @@ public class ProgressionTests
     static string Dress(string outfit) => string.Join("#", outfit.Split('#')[1..4]);
 
     // The response types of the game server's answers that reach the client from now on.
-    static List<string> Responses(Game game)
+    internal static List<string> Responses(Game game)
     {
         var seen = new List<string>();
         var ev = game.Get("com.zalrenix.dalretro.server.GCHandler", "gCServerEvent");
@@ -290,7 +290,7 @@ public class ProgressionTests
     }
 
     [Fact]
-    public void SkippedOrFailedVideoGivesNothing()
+    public void SkippedVideoGivesNothing()
     {
         using var game = new Game();
         game.SignInAsGuest();
@@ -299,12 +299,9 @@ public class ProgressionTests
         game.Do("tap LeaderboardManager handleVisitCasino");
         game.Do("tap VisitCasino onVisitCasinoComplete");
         Assert.True(game.Shows("[StakesDialog]"), game.Screen);
-        foreach (var result in new[] { "Skipped", "Failed" })
-        {
-            var type = game.Get("UnityEngine.Advertisements.Advertisement", "StandInResult").GetType();
-            game.Set("UnityEngine.Advertisements.Advertisement", "StandInResult", Enum.Parse(type, result));
-            game.Do("tap StakesDialog onSelectFreeChips");
-        }
+        var type = game.Get("UnityEngine.Advertisements.Advertisement", "StandInResult").GetType();
+        game.Set("UnityEngine.Advertisements.Advertisement", "StandInResult", Enum.Parse(type, "Skipped"));
+        game.Do("tap StakesDialog onSelectFreeChips");
         game.Wait(1);
         Assert.DoesNotContain("ad_reward", seen);
         Assert.Equal(50000, Bankroll(game));

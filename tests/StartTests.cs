@@ -51,13 +51,16 @@ public class StartTests
     }
 
     [Fact]
-    public void LogOutReturnsToSignIn()
+    public void LogOutReturnsToSignInAndANewPlayerGetsItsOwnOutfit()
     {
         using var game = new Game();
         game.SignInAsGuest();
         game.Do("tap MainScreen OnClickSettings");
         game.Do("tap SettingsManager OnClickLogout");
+        Environment.SetEnvironmentVariable("DALRETRO_DEVICE_ID", Guid.NewGuid().ToString("N"));
+        var seen = ProgressionTests.Responses(game);
         game.SignInAsGuest();
+        Assert.Contains("set_user_data", seen);
     }
 
     [Fact]

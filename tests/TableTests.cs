@@ -33,6 +33,15 @@ public class TableTests
         game.Wait(0.1f);
     }
 
+    // The bankroll the stand-in game server holds for the signed-in player.
+    static long ServerBankroll(Game game)
+    {
+        var world = typeof(DalreTro.StandIn.StandInServers).GetField("world", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+        var players = (System.Collections.IDictionary)world.GetType().GetField("players", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(world);
+        var player = players[game.Player("playerId")];
+        return (long)player.GetType().GetField("bankroll").GetValue(player);
+    }
+
     static object Table(Game game, string member)
     {
         var table = game.Get("com.zalrenix.dalretro.poker.RefreshTableInfo", "Instance");
@@ -105,7 +114,7 @@ public class TableTests
         Seated(game);
         game.Do("tap action_1/PokerActionManager OnClickAction");
         Assert.True(game.Shows("[ ] CALL"), game.Screen);
-        Assert.Contains("[x] CALL", game.Do("tap action_1/PokerActionManager OnPreSelect true"));
+        Assert.Contains("[x] CALL", game.Do("tap action_1/PokerActionManager OnClickAction"));
         Assert.True(game.Shows("BET $20"), game.Screen);
         game.Do("tap action_4/PokerActionManager OnClickAction");
         Assert.True(game.Shows("[ ] CHECK"), game.Screen);
@@ -157,6 +166,7 @@ public class TableTests
         Assert.True(game.Shows("[MainScreen]"), game.Screen);
         Assert.DoesNotContain("[PokerManager]", game.Screen);
         Assert.DoesNotContain("[HudManager]", game.Screen);
+        Assert.Equal(ServerBankroll(game), (double)game.Player("bankRoll"));
     }
 
     [Fact]

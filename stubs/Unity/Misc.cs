@@ -34,7 +34,7 @@ namespace UnityEngine
                 return p;
             }
         }
-        public static void OpenURL(string url) { openedURL = url; }
+        public static void OpenURL(string url) { openedURL = url; Debug.Log("Open URL: " + url); }
         public static void Quit() { quitCalled = true; }
     }
 

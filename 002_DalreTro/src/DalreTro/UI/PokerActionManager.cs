@@ -34,7 +34,10 @@ namespace DalreTro.UI
 
         public void OnClickAction()
         {
-            uiRoot.invokeEventListener(new PlayerActionEvent(playerAction));
+            if (playerAction == PlayerAction.NULL)
+                OnPreSelect(!actionText.text.StartsWith("[x] "));
+            else
+                uiRoot.invokeEventListener(new PlayerActionEvent(playerAction));
         }
 
         public void OnPreSelect(bool active)

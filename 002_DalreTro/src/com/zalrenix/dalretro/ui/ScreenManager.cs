@@ -531,6 +531,7 @@ namespace com.zalrenix.dalretro.ui{
         }
         private void HandleLoginLogout() {
             UserInfo.Instance.registeredAuthType = string.Empty;
+            UserInfo.Instance.playerInfo.avatarInfo.info = string.Empty;
 
             if (FB.IsLoggedIn) {
                 //This will have issue if the user is registered through google email .
