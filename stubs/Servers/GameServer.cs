@@ -115,9 +115,7 @@ namespace DalreTro.StandIn
                     break;
                 case Conn.LEAVE:
                     p.table?.Leave(p);
-                    var info = new JsonObject { ["response_type"] = "my_info" };
-                    MyInfo(p, info);
-                    c.Respond(Conn.ZONE, 0, info);
+                    c.Respond(Conn.ZONE, 0, Zone(p, new JsonObject { ["request_type"] = "my_info" }));
                     c.Respond(type, 0, new JsonObject { ["response_type"] = "leave_room" });
                     break;
                 case Conn.ROOM_UPDATE:
