@@ -54,6 +54,8 @@ public static class Scene
         zone.stakesDialog = (RectTransform)stakes.transform;
         Steps(stakes.stakesSlider).onValueChanged.AddListener(stakes.onStakesValueChanged);
         Steps(stakes.buyInSlider).onValueChanged.AddListener(stakes.OnBuyInValueChanged);
+        stakes.selectStakesButton.onClick.AddListener(stakes.onSelectStakes);
+        stakes.playButton.onClick.AddListener(stakes.OnSelectBuyIn);
 
         var hud = Add<HudManager>("hud", canvas, active: false, wire: false);
         zone.hud = (RectTransform)hud.transform;
@@ -109,7 +111,9 @@ public static class Scene
         ach.collectables = Many<Achievement>("collectable_", 10, ach.transform);
         ach.mileStones = Many<Achievement>("milestone_", 13, ach.transform);
         zone.achievementDialog = (RectTransform)ach.transform;
-        Steps(Add<RejoinDialog>("rejoin_dialog", canvas, active: false).buyInSlider).maxValue = 200;
+        var rejoin = Add<RejoinDialog>("rejoin_dialog", canvas, active: false);
+        Steps(rejoin.buyInSlider).maxValue = 200;
+        rejoin.playButton.onClick.AddListener(rejoin.OnClickPlay);
         Add<UserProfileDialog>("user_profile_dialog", canvas, active: false).mileStonePicPrefab.AddComponent<Image>();
         Add<WatchVedioDialog>("watch_video", canvas, active: false);
         Add<InsufficientChipsDialog>("insufficient_chips", canvas, active: false);

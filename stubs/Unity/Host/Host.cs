@@ -61,6 +61,9 @@ namespace UnityEngine.Host
             MethodInfo m = comp.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
                 .FirstOrDefault(x => x.Name == method && args.Length <= x.GetParameters().Length && x.GetParameters().Skip(args.Length).All(p => p.IsOptional));
             if (m == null) throw new InvalidOperationException("no public method " + typeName + "." + method + " taking " + args.Length + " argument(s)");
+            Button off = GameObject.roots.ToArray().SelectMany(r => r.Walk()).SelectMany(g => g.components).OfType<Button>()
+                .FirstOrDefault(b => !b.interactable && !b.destroyed && b.onClick.listeners.Any(l => l.Target == comp && l.Method.Name == method));
+            if (off != null) throw new InvalidOperationException("button " + PathOf(off.gameObject) + " is switched off");
             ParameterInfo[] ps = m.GetParameters();
             object[] values = ps.Select((p, i) => i < args.Length ? Convert(args[i], p.ParameterType) : p.DefaultValue).ToArray();
             try { return m.Invoke(comp, values); }
