@@ -1,4 +1,10 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
+using System.Threading;
 using com.zalrenix.server.client;
 using com.zalrenix.server.events;
 using com.zalrenix.server.listener;
@@ -52,19 +58,54 @@ public class LibraryTests : IMasterRequestListener
         }
     }
 
+    static byte[] Wire(byte requestType, string json)
+    {
+        byte[] payload = Encoding.UTF8.GetBytes(json);
+        byte[] wire = new byte[Constatns.RESPONSE_MSG_OVERHEAD + payload.Length];
+        wire[0] = GameMessage.TYPE_RESPONSE_MESSAGE;
+        wire[1] = requestType;
+        wire[8] = (byte)payload.Length;
+        payload.CopyTo(wire, Constatns.RESPONSE_MSG_OVERHEAD);
+        return wire;
+    }
+
     [Fact]
     public void DecoderReadsAMessageOnlyOnceItIsComplete()
     {
-        byte[] payload = Encoding.UTF8.GetBytes("{\"a\":1}");
-        byte[] wire = new byte[Constatns.RESPONSE_MSG_OVERHEAD + payload.Length];
-        wire[0] = GameMessage.TYPE_RESPONSE_MESSAGE;
-        wire[1] = 21;
-        wire[8] = (byte)payload.Length;
-        payload.CopyTo(wire, Constatns.RESPONSE_MSG_OVERHEAD);
+        byte[] wire = Wire(21, "{\"a\":1}");
         for (int cut = 0; cut < wire.Length; cut++)
             Assert.Null(GameMessageDecoder.decode(wire[..cut]));
         var msg = Assert.IsType<GameResponseMessage>(GameMessageDecoder.decode(wire));
         Assert.Equal(21, msg.getRequestType());
-        Assert.Equal(payload, msg.getPayLoad());
+        Assert.Equal(Encoding.UTF8.GetBytes("{\"a\":1}"), msg.getPayLoad());
+    }
+
+    sealed class Adaptor : IClientChannelAdaptor
+    {
+        public readonly List<GameMessage> messages = new List<GameMessage>();
+        public void OnConnect(bool success) { }
+        public void onNewGameMessage(GameMessage msg) { lock (messages) messages.Add(msg); }
+        public void onSignOutSent() { }
+        public void DebugLog(string msg) { }
+    }
+
+    // The channel's UDP side: a datagram holds just its message, a reply reaches the adaptor, and closing while a
+    // receive is pending ends the receive loop.
+    [Fact]
+    public void UdpInitSendsOneWholeDatagramReadsTheReplyAndClosesWhileReceiving()
+    {
+        using var server = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
+        var adaptor = new Adaptor();
+        var flags = BindingFlags.NonPublic | BindingFlags.Instance;
+        var channel = (ClientChannel)Activator.CreateInstance(typeof(ClientChannel), flags, null,
+            new object[] { adaptor, "127.0.0.1", ((IPEndPoint)server.Client.LocalEndPoint).Port }, null);
+        typeof(ClientChannel).GetMethod("initUDP", flags).Invoke(channel, new object[] { 7 });
+        var client = new IPEndPoint(IPAddress.Any, 0);
+        Assert.Equal(12, server.Receive(ref client).Length);
+        byte[] reply = Wire(Constatns.METHOD_TYPE_UDP_INIT, "{}");
+        server.Send(reply, reply.Length, client);
+        Assert.True(SpinWait.SpinUntil(() => { lock (adaptor.messages) return adaptor.messages.Count == 1; }, 5000));
+        channel.Close();
+        Thread.Sleep(300);
     }
 }

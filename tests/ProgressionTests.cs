@@ -130,6 +130,7 @@ public class ProgressionTests
         Assert.Contains("[WorldRank]", game.Screen);
         var cache = (IDictionary)SceneField(game, "image_fetcher", "FetchImages", "imgCache");
         Assert.True(game.Until(() => cache.Contains(id)), game.Screen);
+        Assert.NotNull(TableTests.Scene(game, "Fb" + id, "RankTab", "dp.overrideSprite"));
         game.Do("tap LeaderboardManager onClickBackBTn");
         // The next ranking leaves this player out: the cached picture goes with the row.
         var rows = (IList)game.Get("com.zalrenix.dalretro.data.ServerData", "Instance").GetType().GetField("leaderBoardList")

@@ -26,6 +26,18 @@ public class StartTests
     }
 
     [Fact]
+    public void RefusedSignInOnTheGameServerShowsMaintenance()
+    {
+        using var game = new Game();
+        game.SignInAsGuest();
+        // The game server refuses a sign-in, as the game client hands its answer on.
+        var client = game.Get("com.zalrenix.server.client.GameClient", "Instance");
+        var onResponse = (Delegate)client.GetType().GetField("onResponse").GetValue(client);
+        onResponse.DynamicInvoke(game.Get("com.zalrenix.server.client.Constatns", "METHOD_TYPE_AUTH"), (byte)4, "{}");
+        Assert.True(game.Shows("[ServerMaintenece]"), game.Screen);
+    }
+
+    [Fact]
     public void SecondStartSkipsSignUpUnlessFactoryReset()
     {
         string data, device = Guid.NewGuid().ToString("N");

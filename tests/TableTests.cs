@@ -12,7 +12,7 @@ public class TableTests
     }
 
     // An active scene object's component, and a chain of its fields or properties.
-    static object Scene(Game game, string obj, string type, string path)
+    internal static object Scene(Game game, string obj, string type, string path)
     {
         object o = Assembly(game, "unity").GetType("UnityEngine.GameObject").GetMethod("Find").Invoke(null, new object[] { obj });
         o = o.GetType().GetMethod("GetComponent", new[] { typeof(string) }).Invoke(o, new object[] { type });
@@ -20,6 +20,14 @@ public class TableTests
             o = int.TryParse(name, out int i) ? ((System.Array)o).GetValue(i)
                 : o.GetType().GetField(name)?.GetValue(o) ?? o.GetType().GetProperty(name).GetValue(o);
         return o;
+    }
+
+    // The chip stack on a stack slot: stack_<n>(Clone) holds n + 1 chips.
+    static string Chips(Game game, string obj, string type)
+    {
+        object slot = Scene(game, obj, type, "stackManager.stacks.0");
+        object stack = slot.GetType().GetMethod("GetChild").Invoke(slot, new object[] { 0 });
+        return (string)stack.GetType().GetProperty("name").GetValue(stack);
     }
 
     static Assembly Assembly(Game game, string name) => (Assembly)typeof(Game).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game);
@@ -94,6 +102,7 @@ public class TableTests
         Assert.True(game.Shows("[ ] CALL"), game.Screen);
         Assert.Contains("$390\n      call", game.Screen);
         Assert.True(game.Until(() => (string)Scene(game, "pot_money", "Text", "text") == "40"));
+        Assert.Equal("stack_3(Clone)", Chips(game, "pot", "TablePotManager"));
         for (int i = 0; i < 3; i++)
         {
             Assert.True(game.Shows("BET $20"), game.Screen);
@@ -136,6 +145,7 @@ public class TableTests
         game.Do("tap ChatManager onSendChat");
         Assert.True(game.Shows("good luck"), game.Screen);
         Assert.DoesNotContain("[ChatManager]", game.Screen);
+        Assert.False((bool)Scene(game, "hud_dialogs", "HudDialogZone", "background.gameObject.activeSelf"));
     }
 
     [Fact]

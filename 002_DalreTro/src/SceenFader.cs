@@ -63,6 +63,7 @@ public class SceenFader : MonoBehaviour
 
     public void StartSceen(float fadeSpeed)
     {
+        this.fadeSpeed = fadeSpeed;
         sceenStarting = true;
         sceenEnding = false;
     }
@@ -70,6 +71,7 @@ public class SceenFader : MonoBehaviour
     public void EndSceen(OnFinish finish)
     {
         onFinish = finish;
+        fader.enabled = true;
         sceenStarting = false;
         sceenEnding = true;
     }

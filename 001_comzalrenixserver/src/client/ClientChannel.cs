@@ -28,6 +28,7 @@ namespace com.zalrenix.server.client
         private readonly object locker = new object();
         private IClientChannelAdaptor adaptor;
         byte[] incompleteBuffer = null;
+        byte[] udpIncompleteBuffer = null;
         int outstandingKeepAliveCount = 0;
 
 
@@ -81,7 +82,7 @@ namespace com.zalrenix.server.client
                     {
                         if (e.SocketError == SocketError.Success && e.BytesTransferred > 0)
                         {
-                            this.handleReceivedBuffer(e);
+                            this.handleReceivedBuffer(e, ref this.incompleteBuffer);
                             this.Receive();
                         }
                         else if (this.tcpSocket != null) this.adaptor.OnConnect(false);
@@ -92,27 +93,27 @@ namespace com.zalrenix.server.client
                 }
             }
         }
-        private void handleReceivedBuffer(SocketAsyncEventArgs socketEvent)
+        private void handleReceivedBuffer(SocketAsyncEventArgs socketEvent, ref byte[] incompleteBuffer)
         {
             byte[] actualBuffer;
             int bytesReceived;
 
             //handle leftOvers
-            if (this.incompleteBuffer == null)
+            if (incompleteBuffer == null)
             {
                 actualBuffer = socketEvent.Buffer;
                 bytesReceived = socketEvent.BytesTransferred;
             }
             else
             {
-                bytesReceived = socketEvent.BytesTransferred + this.incompleteBuffer.Length;
+                bytesReceived = socketEvent.BytesTransferred + incompleteBuffer.Length;
                 actualBuffer = new byte[bytesReceived];
 
-                Buffer.BlockCopy(this.incompleteBuffer, 0, actualBuffer, 0, this.incompleteBuffer.Length);
-                Buffer.BlockCopy(socketEvent.Buffer, 0, actualBuffer, this.incompleteBuffer.Length, socketEvent.BytesTransferred);
+                Buffer.BlockCopy(incompleteBuffer, 0, actualBuffer, 0, incompleteBuffer.Length);
+                Buffer.BlockCopy(socketEvent.Buffer, 0, actualBuffer, incompleteBuffer.Length, socketEvent.BytesTransferred);
 
             }
-            this.incompleteBuffer = null;
+            incompleteBuffer = null;
             int offset = 0;
 
             while (offset < bytesReceived)
@@ -125,7 +126,7 @@ namespace com.zalrenix.server.client
 
                 if (msg == null)
                 {
-                    this.incompleteBuffer = recArray;
+                    incompleteBuffer = recArray;
                     return;
                 }
 
@@ -262,23 +263,26 @@ namespace com.zalrenix.server.client
             SocketAsyncEventArgs receiveArgs = new SocketAsyncEventArgs();
             receiveArgs.RemoteEndPoint = remoteIpEndpoint;
             receiveArgs.SetBuffer(new byte[MAX_BUFFER_SIZE], 0, MAX_BUFFER_SIZE);
-            receiveArgs.Completed += (EventHandler<SocketAsyncEventArgs>)((s, e) =>
+            EventHandler<SocketAsyncEventArgs> onReceived = null;
+            onReceived = (s, e) =>
             {
-
-
-
-                if (e.SocketError == SocketError.Success)
+                lock (this.locker)
                 {
-                    this.handleReceivedBuffer(e);
-                    this.udpSocket.ReceiveAsync(receiveArgs);
+                    if (this.udpSocket == null) return;
+                    if (e.SocketError == SocketError.Success)
+                    {
+                        this.handleReceivedBuffer(e, ref this.udpIncompleteBuffer);
+                        if (!this.udpSocket.ReceiveAsync(receiveArgs)) ThreadPool.QueueUserWorkItem(_ => onReceived(null, receiveArgs));
 
+                    }
+                    else if (e.SocketError == SocketError.ConnectionReset || e.SocketError == SocketError.OperationAborted)
+                    {
+                        if (!this.udpSocket.ReceiveAsync(receiveArgs)) ThreadPool.QueueUserWorkItem(_ => onReceived(null, receiveArgs));
+                    }
                 }
-                else if (e.SocketError == SocketError.ConnectionReset || e.SocketError == SocketError.OperationAborted)
-                {
-                    this.udpSocket.ReceiveAsync(receiveArgs);
-                }
-            });
-            udpSocket.ReceiveAsync(receiveArgs);
+            };
+            receiveArgs.Completed += onReceived;
+            if (!udpSocket.ReceiveAsync(receiveArgs)) ThreadPool.QueueUserWorkItem(_ => onReceived(null, receiveArgs));
         }
         public void sendUDPRequest(GameRequestMessage reqMsg)
         {
@@ -293,7 +297,7 @@ namespace com.zalrenix.server.client
                 return;
             }
             MemoryStream strm = GameRequestEncoder.encode(reqMsg);
-            byte[] sendBuffer = strm.GetBuffer();
+            byte[] sendBuffer = strm.ToArray();
             udpSocket.SendTo(sendBuffer, remoteIpEndpoint);
 
         }

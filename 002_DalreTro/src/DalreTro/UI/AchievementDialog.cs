@@ -156,7 +156,7 @@ namespace DalreTro.UI
 
         private int getMaxValueForHands(int value)
         {
-            if (value >= 1 && value <= 10)
+            if (value >= 0 && value <= 10)
             {
                 return 10;
             }
@@ -182,7 +182,11 @@ namespace DalreTro.UI
 
         private int getMaxValueForCoolstreak(int value)
         {
-            if (value >= 5 && value <= 10)
+            if (value >= 0 && value < 5)
+            {
+                return 5;
+            }
+            else if (value >= 5 && value <= 10)
             {
                 return 10;
             }

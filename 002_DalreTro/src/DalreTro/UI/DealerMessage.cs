@@ -75,6 +75,8 @@ namespace DalreTro.UI
                     {
                         float f = (animationSpeed * maxSpeed) * Time.deltaTime;
                         rectTrans.anchoredPosition = Vector2.Lerp(rectTrans.anchoredPosition, endPos, f);
+                        if (rectTrans.anchoredPosition.x - endPos.x < Time.deltaTime)
+                            rectTrans.anchoredPosition = endPos;
                     }
                     else
                         state = AnimState.NONE;

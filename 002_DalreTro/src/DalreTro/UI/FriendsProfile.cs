@@ -8,6 +8,7 @@ namespace DalreTro.UI
 		public const string ID = "friends_profile";
 		public FriendsTab friendsTabTop;
 		public FriendsTab friendsTabBottom;
+		public RectTransform rankTabPrefab;
 		public RectTransform rankTabContainer;
 		public Text extraMessage;
 		private RectTransform rankTab;
@@ -47,7 +48,7 @@ namespace DalreTro.UI
 			if (friendsProfileInfo.infoArray != null) {
 				FriendsTabInfo[] infoArray = friendsProfileInfo.infoArray;
                 foreach (FriendsTabInfo info in infoArray) {
-                    var tab = Instantiate(rankTab);
+                    var tab = Instantiate(rankTabPrefab);
 					tab.SetParent(rankTabContainer, false);
 					tab.GetComponent<FriendsTab>().updateUI(info);
 					if (friendsProfileInfo.playerInfo.rank == info.rank) {

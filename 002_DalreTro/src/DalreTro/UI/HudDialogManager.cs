@@ -32,7 +32,6 @@ namespace DalreTro.UI
                     showHelpDialog(show);
                     break;
             }
-            toggleBgState(show);
         }
 
 
@@ -65,6 +64,7 @@ namespace DalreTro.UI
             }
             else if (--dialogCount <= 0)
             {
+                dialogCount = 0;
                 dialogZone.background.gameObject.SetActive(false);
             }
         }

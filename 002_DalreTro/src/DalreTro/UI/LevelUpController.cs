@@ -119,10 +119,10 @@ namespace DalreTro.UI {
 			rotationSpeed = ROTATION_SPEED;
 
 			isFade = true;
-			alpha = 0.6f;
+			alphaFade = 0.6f;
 
-			StartCoroutine(RunColorFadeOnOffAnimation());
-			StartCoroutine(RunLightsAnimation());
+			StartCoroutine("RunColorFadeOnOffAnimation");
+			StartCoroutine("RunLightsAnimation");
 		}
 
 
@@ -215,8 +215,10 @@ namespace DalreTro.UI {
 				isAnimateAvailSpin = true;
 				StartCoroutine(AnimateSpinParticleColor());
 
-				StartCoroutine(RunColorFadeOnOffAnimation());
-				StartCoroutine(RunLightsAnimation());
+				StopCoroutine("RunColorFadeOnOffAnimation");
+				StopCoroutine("RunLightsAnimation");
+				StartCoroutine("RunColorFadeOnOffAnimation");
+				StartCoroutine("RunLightsAnimation");
 			} else {
 				SetLightsOff();
 				isSpinEnable = false;
@@ -398,6 +400,10 @@ namespace DalreTro.UI {
 		IEnumerator RunXPBarAnimation(float currentBarLenth, float xpBarLength, float currentXP)
 		{			
 			float lerpValue = 0;
+			if (xpBarLength < currentBarLenth) {	// XP went down (a new level): the bar fills again from empty
+				xpBar.sizeDelta = new Vector2(0, xpBar.sizeDelta.y);
+				currentBarLenth = 0;
+			}
 			while (xpBar.sizeDelta.x < xpBarLength) {
 
 				if(currentXP < 60){
@@ -420,23 +426,23 @@ namespace DalreTro.UI {
 			while(true){
 				
 					if(isFade){
-						alpha -= 0.01f;
+						alphaFade -= 0.01f;
 						if(pointerCopy.color.a < 0.0f){
-							alpha = 0.0f;
-							isFade = true;
+							alphaFade = 0.0f;
+							isFade = false;
 							break;
 						}				
 					}else{
-						alpha += 0.01f;
+						alphaFade += 0.01f;
 						if(pointerCopy.color.a > 0.6f){
-							alpha = 0.6f;
-							isFade = false;
+							alphaFade = 0.6f;
+							isFade = true;
 							break;
 						}				
 					}				
 											
-					aboveWheelShadow.color = new Color(aboveWheelShadow.color.r,aboveWheelShadow.color.g,aboveWheelShadow.color.b,alpha);					
-					pointerCopy.color = new Color(pointerCopy.color.r, pointerCopy.color.g, pointerCopy.color.b, alpha);
+					aboveWheelShadow.color = new Color(aboveWheelShadow.color.r,aboveWheelShadow.color.g,aboveWheelShadow.color.b,alphaFade);					
+					pointerCopy.color = new Color(pointerCopy.color.r, pointerCopy.color.g, pointerCopy.color.b, alphaFade);
 
 					yield return 0;
 				

@@ -83,7 +83,7 @@ namespace DalreTro.UI {
 		public void handleProfileClick(string playerId)
 		{
 			if(uiRoot != null) {
-				uiRoot.invokeEventListener (new MainScreenLeaderboardEvent (MainScreenLeaderboardEvent.LAST_WEEK_RESULT_EVENT, playerId));
+				uiRoot.invokeEventListener (new MainScreenLeaderboardEvent (MainScreenLeaderboardEvent.PLAYER_PROFILE_CLICK_EVENT, playerId));
 			} else {
 				Debug.LogWarning ("UI root is not found @Leaderboard");
 			}

@@ -102,7 +102,7 @@ namespace DalreTro.UI
 			if(imageFetcher == null) {
 				imageFetcher = GameObject.Find("image_fetcher").GetComponent<FetchImages>();
 			}
-			info.SetImageFetcher(imageFetcher);
+			info.SetImageFetcher(imageFetcher, delegate { if (this) updateUI(info); });
 			dp.overrideSprite = info.dp;
 			rankText.text = info.rank + ".";
 			nameText.text = info.name;

@@ -48,18 +48,19 @@ namespace DalreTro.UI {
 			}
 		}
 		
-		public void SetImageFetcher(FetchImages imageFetcher)
+		// onFetched: called when a picture that is not cached yet has been fetched.
+		public void SetImageFetcher(FetchImages imageFetcher, UnityAction onFetched)
 		{
 			this.imageFetcher = imageFetcher;
-			getSprite();
+			getSprite(onFetched);
 		}
 		
-		public void getSprite()
+		public void getSprite(UnityAction onFetched)
 		{
 			if(imageFetcher.imgCache.ContainsKey(this.playerId)) {
 				dp = imageFetcher.imgCache[this.playerId];
 			} else {
-				imageFetcher.FetchImage(playerId,imageURL,getSprite);
+				imageFetcher.FetchImage(playerId,imageURL,onFetched);
 			}
 		}
 

@@ -72,6 +72,7 @@ namespace DalreTro.UI
 				moneyText.text = MoneyFormat.toMillionFormat (dialogInfo.bankroll);
 
 				buyInSlider.minValue = 20;
+				buyInSlider.value = buyInSlider.minValue;
 				int mbuyInAmount = (int)(20 * dialogInfo.stakesMin);
 				this.mbuyInAmount = mbuyInAmount - (mbuyInAmount % dialogInfo.stakesMin);
 				string c;

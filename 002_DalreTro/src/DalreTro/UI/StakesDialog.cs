@@ -145,7 +145,7 @@ namespace DalreTro.UI
 			ChipsStakes stakes = dialogInfo.getStakes((int)stakesSlider.value);
 			if (stakes != ChipsStakes.NULL) 
 			{
-				int amount = (int)(sliderValue * stakes.stakesMin);
+				long amount = (long)(sliderValue * stakes.stakesMin);
 				string colorHex = "#ffffffff";
 				if (amount > dialogInfo.bankroll) {
 					colorHex = "#ff0000ff";

@@ -133,21 +133,21 @@ namespace DalreTro.UI
                     if (uiComponent is DialogComponent)
                     {
                         if (info.Id == "watch vedio")
-                            return;
+                            continue;
                         else if (info.Id == "insufficient chips")
-                            return;
+                            continue;
                         else if (info.Id == "purchase successful")
-                            return;
+                            continue;
                         else if (info.Id == "chips purchased")
-                            return;
+                            continue;
                            else if (info.Id == "facebook bonus")
-                            return;
+                            continue;
                         else if (info.Id == "stakes_dialog")
-                            return;
+                            continue;
 
                         removeDialog(info.Id);
                     }
-                    return;
+                    continue;
                 }
                 else
                 {

@@ -64,6 +64,7 @@ namespace DalreTro.UI {
 			rankTabTop.FindChild("rank_tab").GetComponent<RankTab>().updateUI(info.playerInfo);
 			rankTabBottom.FindChild("rank_tab").GetComponent<RankTab>().updateUI(info.playerInfo);
             if (info.infoArray != null) {
+				destroyChilds (rankTabContainer.transform);
 				RemoveRedundentCacheImages (info.infoArray);
 				imageFetcher.totalImages = info.infoArray.Length;
                 foreach (RankTabInfo tabInfo in info.infoArray) {

@@ -99,6 +99,7 @@ namespace com.zalrenix.dalretro.casino
                         if (result.Error != null)
                         {
                             CDebug.Error(result.Error);
+                            UIManager.Instance.showUI(ScreenInfo.SignUp);
                             return;
                         }
 
@@ -107,6 +108,7 @@ namespace com.zalrenix.dalretro.casino
 
                         if (!ResponseHandler.TryParse(result.Text, out mJsonNode))
                         {
+                            UIManager.Instance.showUI(ScreenInfo.SignUp);
                             return;
                         }
 

@@ -67,7 +67,7 @@ namespace com.zalrenix.dalretro.casino {
 
 		private void HandleAuthAfterSignOut () {
 			CDebug.Casino.Msg ("Handle Auth after signout FB");
-			GetComponent<AuthManager>().handleAuth(onServerInfoLoaded);
+			GetComponent<AuthManager>().handleAuth(onAuthCompleted);
 		}
 		
 		private void loadPokerData () {

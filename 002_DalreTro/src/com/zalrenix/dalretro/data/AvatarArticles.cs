@@ -20,6 +20,7 @@ namespace com.zalrenix.dalretro.data
 
 		private AvatarArticles () {
 			avatarCharacters = new AvatarCharacter[2];
+			articlesOwned = new List<int> ();
 			for (var i = 0; i < 2; i++) {
 				avatarCharacters[i] = new AvatarCharacter (i);
 			}

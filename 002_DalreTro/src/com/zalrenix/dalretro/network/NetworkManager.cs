@@ -28,6 +28,7 @@ namespace com.zalrenix.dalretro.network
         {
             NetworkData nData = NetworkData.Instance;
             float requestTime = 0;
+            float startTime = Time.time;
             bool isDialogShown = false;
             for(int i = 0;true;i++)
             {
@@ -46,7 +47,7 @@ namespace com.zalrenix.dalretro.network
                         }
                         else
                         {
-                            requestTime+=Time.deltaTime;
+                            requestTime = Time.time - startTime;
                         }
                         yield return null;
                         continue;

@@ -307,7 +307,7 @@ namespace com.zalrenix.dalretro.poker {
 			}
 		}
 
-		void Destroy() {
+		void OnDestroy() {
 			audioClips = null;
 
 			Resources.UnloadUnusedAssets ();

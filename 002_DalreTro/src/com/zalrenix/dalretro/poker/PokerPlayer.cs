@@ -127,7 +127,8 @@ namespace com.zalrenix.dalretro.poker {
 			if(playerInfo.gameResult.result == "win" &&  playerInfo.avatarInfo.typeIndex == 0){
 				setTrigger("winning");
 			}
-			PokerInGameSound.PlaySound(audioSource, "win");
+			if(playerInfo.gameResult.result == "win")
+				PokerInGameSound.PlaySound(audioSource, "win");
 		}
 
 		void handleKickUser() {

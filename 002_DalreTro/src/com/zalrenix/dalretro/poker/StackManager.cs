@@ -69,7 +69,7 @@ namespace com.zalrenix.dalretro.poker {
 			int stackTableIndex = 0;
 			for (int i = stackLength - 1 ; i >= 0; i--) {
 				int stackIndex = i;
-				stackIndex = stackIndex > 0 ? stackIndex : 1;
+				stackIndex = stackIndex + 1;
 				int coinsInStack = coinsBalance / stackIndex;
 				coinsBalance -= coinsInStack * stackIndex;
 				for (int j = 0; j < coinsInStack && stackTableIndex < stacks.Length; j++, stackTableIndex++) {
@@ -104,8 +104,8 @@ namespace com.zalrenix.dalretro.poker {
 		}
 
 		void pushStacks(int stackTableIndex){
-			foreach (Transform child in stacks[stackTableIndex]) {
-				StackPool.Instance.pushStack(child);
+			for (int i = stacks[stackTableIndex].childCount - 1; i >= 0; i--) {
+				StackPool.Instance.pushStack(stacks[stackTableIndex].GetChild(i));
 			}
 		}
 
@@ -143,7 +143,7 @@ namespace com.zalrenix.dalretro.poker {
 		
 			int coinStackIndex = coinStackLength - 1;
 			for (int stackIndex = coinStackIndex; stackIndex >= 0; stackIndex--) {
-				int stackIndexTemp = stackIndex > 0 ? stackIndex : 1;
+				int stackIndexTemp = stackIndex + 1;
 				int coinsInStack = coinsBalance / stackIndexTemp;
 				coinsBalance -= coinsInStack * stackIndexTemp;
 				for (int j = 0; j < coinsInStack && stackTableIndex < stacks.Length; j++, stackTableIndex++) {

@@ -45,6 +45,11 @@ namespace com.zalrenix.dalretro.server
             switch (requestType)
             {
                 case Constatns.METHOD_TYPE_AUTH:
+                    if (result != Constatns.RESULT_SUCCESS)
+                    {
+                        OnConnect(false);
+                        break;
+                    }
                     GCHandler.HandleResponse(GCListener.CONNECTION, respMsg);
                     UIManager.Instance.hideUI(ScreenInfo.AlertServerConnection(CONNECTION_ID));
                     onConnected();

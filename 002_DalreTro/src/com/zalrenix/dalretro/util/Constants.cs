@@ -215,9 +215,10 @@ namespace com.zalrenix.dalretro.util
 			return (limit > 0 && index >= 0 && index< limit);
 		}
 
+		private static System.Random randomizer = new System.Random ();
+
 		public static int RandomNumberGenerator(int lowerLimit,int upperLimit)
 		{
-			System.Random randomizer = new System.Random ();
 			return randomizer.Next(lowerLimit,upperLimit);
 		}
 

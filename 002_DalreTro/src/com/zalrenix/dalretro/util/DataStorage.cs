@@ -29,16 +29,18 @@ namespace com.zalrenix.dalretro.util
 			if(File.Exists(filePath))
 			{
 				
-				FileStream fileStream = File.Open(filePath,FileMode.Open);
-				bf.Serialize(fileStream,_object);
-				fileStream.Close ();
+				using (FileStream fileStream = File.Open(filePath,FileMode.Open))
+				{
+					bf.Serialize(fileStream,_object);
+				}
 			}
 			else
 			{
 				
-				FileStream fileStream = File.Create(filePath);
-				bf.Serialize(fileStream,_object);
-				fileStream.Close ();
+				using (FileStream fileStream = File.Create(filePath))
+				{
+					bf.Serialize(fileStream,_object);
+				}
 				
 				
 			}
@@ -51,9 +53,10 @@ namespace com.zalrenix.dalretro.util
 			if(File.Exists(filePath))
 			{
 				
-				FileStream fileStream = File.Open(filePath,FileMode.Open);
-				returnValue = bFormatter.Deserialize(fileStream);
-				fileStream.Close ();
+				using (FileStream fileStream = File.Open(filePath,FileMode.Open))
+				{
+					returnValue = bFormatter.Deserialize(fileStream);
+				}
 				
 				
 			}

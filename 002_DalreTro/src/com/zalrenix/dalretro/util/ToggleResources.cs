@@ -34,6 +34,7 @@ namespace com.zalrenix.dalretro.util
                 if (gameObj != null)
                     GameObject.DestroyObject(gameObj);
             }
+            loadedObjs.Clear();
             Resources.UnloadUnusedAssets();
         }
 

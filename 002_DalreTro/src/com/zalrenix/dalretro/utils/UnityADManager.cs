@@ -27,13 +27,14 @@ namespace com.zalrenix.dalretro.utils
 			}
 			else if(!Advertisement.IsReady())
 			{
-				StartCoroutine (FetchAd());
+				StartCoroutine (FetchAd(resultCallBack));
 			}
 		}
 
-		IEnumerator FetchAd(){
+		IEnumerator FetchAd(Action<ShowResult> resultCallBack){
 			while (!Advertisement.IsReady ())
 				yield return null;
+			ShowAd (resultCallBack);
 		}
 	}
 }
