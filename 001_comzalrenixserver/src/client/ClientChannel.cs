@@ -272,13 +272,9 @@ namespace com.zalrenix.server.client
                     if (e.SocketError == SocketError.Success)
                     {
                         this.handleReceivedBuffer(e, ref this.udpIncompleteBuffer);
-                        if (!this.udpSocket.ReceiveAsync(receiveArgs)) ThreadPool.QueueUserWorkItem(_ => onReceived(null, receiveArgs));
-
                     }
-                    else if (e.SocketError == SocketError.ConnectionReset || e.SocketError == SocketError.OperationAborted)
-                    {
-                        if (!this.udpSocket.ReceiveAsync(receiveArgs)) ThreadPool.QueueUserWorkItem(_ => onReceived(null, receiveArgs));
-                    }
+                    else if (e.SocketError != SocketError.ConnectionReset && e.SocketError != SocketError.OperationAborted) return;
+                    if (!this.udpSocket.ReceiveAsync(receiveArgs)) ThreadPool.QueueUserWorkItem(_ => onReceived(null, receiveArgs));
                 }
             };
             receiveArgs.Completed += onReceived;
