@@ -118,10 +118,10 @@ namespace com.zalrenix.server.client
 
             while (offset < bytesReceived)
             {
-                long size = bytesReceived - offset;
+                int size = bytesReceived - offset;
                 byte[] recArray = new byte[size];
 
-                Buffer.BlockCopy(actualBuffer, offset, recArray, 0, (int)size);
+                Buffer.BlockCopy(actualBuffer, offset, recArray, 0, size);
                 GameMessage msg = GameMessageDecoder.decode(recArray);
 
                 if (msg == null)
@@ -183,9 +183,9 @@ namespace com.zalrenix.server.client
 
         }
 
-        public void sendTcpRequest(GameRequestMessage authMsg)
+        public void sendTcpRequest(GameRequestMessage reqMsg)
         {
-            MemoryStream strm = GameRequestEncoder.encode(authMsg);
+            MemoryStream strm = GameRequestEncoder.encode(reqMsg);
             long streamLen = strm.Length;
             byte[] sendBuffer = strm.GetBuffer();
 
@@ -204,7 +204,7 @@ namespace com.zalrenix.server.client
                         }
                         else
                         {
-                            if (authMsg.getRequestType() == Constatns.METHOD_TYPE_SIGNOUT)
+                            if (reqMsg.getRequestType() == Constatns.METHOD_TYPE_SIGNOUT)
                             {
                                 adaptor.onSignOutSent();
                             }
@@ -327,10 +327,9 @@ namespace com.zalrenix.server.client
             byte resultType = 0;
             byte requestType = Constatns.METHOD_TYPE_KEEP_ALIVE;
             byte messageType = GameMessageTypesEnum.DATA_TYPE_NONE;
-            byte[] payData = System.Text.Encoding.UTF8.GetBytes("".ToString());
+            byte[] payData = System.Text.Encoding.UTF8.GetBytes("");
             int playerId = GameClient.Instance.sessionId;
-            GameRequestMessage reqMsg = new GameRequestMessage(requestType, playerId, resultType, messageType, payData);
-            return reqMsg;
+            return new GameRequestMessage(requestType, playerId, resultType, messageType, payData);
         }
 
     }

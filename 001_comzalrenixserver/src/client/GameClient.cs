@@ -29,7 +29,7 @@ namespace com.zalrenix.server.client
         #region UNITY_FUNCTIONS
         public static void initialize()
         {
-            if ((UnityEngine.Object)Instance == (UnityEngine.Object)null)
+            if (Instance == null)
             {
                 GameObject gameObject = new GameObject("GameClient");
                 gameObject.hideFlags = HideFlags.HideAndDontSave;

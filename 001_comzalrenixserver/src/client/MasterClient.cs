@@ -60,7 +60,7 @@ namespace com.zalrenix.server.client
 		#region UNITY_FUNCTIONS
 		public static void initialize()
 		{
-			if ((UnityEngine.Object)Instance == (UnityEngine.Object)null)
+			if (Instance == null)
 			{
 				GameObject gameObject = new GameObject("MasterClient");
 				gameObject.hideFlags = HideFlags.HideAndDontSave;
@@ -125,10 +125,10 @@ namespace com.zalrenix.server.client
             switch (msg.getRequestType())
             {
                 case Constatns.METHOD_ID_FETCH_ALLSERVERS:
-                    var aseObj = AllServerEvent.buildAllServerEvent(msg);
+                    var eventObj = AllServerEvent.buildAllServerEvent(msg);
                     for (int i = 0; i < masterListeners.Count; i++)
                     {
-                        masterListeners[i].onGetAllServerDone(aseObj);
+                        masterListeners[i].onGetAllServerDone(eventObj);
                     }
                     break;
 
@@ -299,7 +299,7 @@ namespace com.zalrenix.server.client
 			byte resultType = 3;
 			int playerId = Constatns.PLAYER_ID_SERVER;
 			byte requestType = Constatns.METHOD_ID_FETCH_ALLSERVERS;
-			byte[] payData = System.Text.Encoding.UTF8.GetBytes("".ToString());
+			byte[] payData = System.Text.Encoding.UTF8.GetBytes("");
 			GameRequestMessage reqMsg = new GameRequestMessage(requestType, playerId, resultType, GameMessageTypesEnum.DATA_TYPE_NONE, payData);
 			try
 			{
