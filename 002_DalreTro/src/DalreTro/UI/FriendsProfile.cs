@@ -46,8 +46,7 @@ namespace DalreTro.UI
 			friendsTabTop.updateUI(friendsProfileInfo.playerInfo);
 			friendsTabBottom.updateUI(friendsProfileInfo.playerInfo);
 			if (friendsProfileInfo.infoArray != null) {
-				FriendsTabInfo[] infoArray = friendsProfileInfo.infoArray;
-                foreach (FriendsTabInfo info in infoArray) {
+                foreach (FriendsTabInfo info in friendsProfileInfo.infoArray) {
                     var tab = Instantiate(rankTabPrefab);
 					tab.SetParent(rankTabContainer, false);
 					tab.GetComponent<FriendsTab>().updateUI(info);

@@ -98,7 +98,7 @@ namespace DalreTro.UI
 				stakesSlider.maxValue = dialogInfo.stakesList.Count-1;
 				stakesSlider.value = 0;
                 levelText.text = "Level " + dialogInfo.level.ToString();
-				moneyText.text = MoneyFormat.toMillionFormat (dialogInfo.bankroll).ToString() ;
+				moneyText.text = MoneyFormat.toMillionFormat (dialogInfo.bankroll) ;
 			} 
 		}
 

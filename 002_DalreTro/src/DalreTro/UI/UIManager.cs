@@ -69,7 +69,7 @@ namespace DalreTro.UI
                 }
                 else if (info is AlertDialogInfo)
                 {
-                    RectTransform dialog = Instantiate(uiZone.alertDialogPrefab) as RectTransform;
+                    RectTransform dialog = Instantiate(uiZone.alertDialogPrefab);
                     if (dialog)
                     {
                         AlertDialogInfo dialogInfo = (AlertDialogInfo)info;

@@ -39,7 +39,7 @@ namespace com.zalrenix.dalretro.poker
 			string avatarFbxPath = avatarData.avatarTypes [avatarData.dealerTypeIndex].fbxPath;
 			Transform dealerAvatar = Resources.Load<Transform> (avatarFbxPath);
 			SeatZone seatZone = tableZone.dealerSeatZone;
-			Transform tempDealer = (Transform)Instantiate (dealerAvatar);
+			Transform tempDealer = Instantiate (dealerAvatar);
 			tempDealer.SetParentReset (seatZone.onChair);
 			tempDealer.gameObject.AddComponent<PokerDealer>();
 		}
@@ -64,7 +64,7 @@ namespace com.zalrenix.dalretro.poker
 
 			AvatarType pAvatarType = AvatarData.Instance.avatarTypes [pInfo.avatarInfo.typeIndex];
 			Transform playerTypeRef = Resources.Load<Transform> (pAvatarType.fbxPath);
-			Transform tempPlayer = (Transform)Instantiate (playerTypeRef);
+			Transform tempPlayer = Instantiate (playerTypeRef);
 			tempPlayer.SetParent (seatZone.onChair, false);
 			tempPlayer.gameObject.AddComponent<PokerPlayer>();
 			if(pInfo.avatarInfo.typeIndex == 0)

@@ -112,7 +112,7 @@ namespace com.zalrenix.dalretro.server
                     responseType = HandleWhatIs((JSONClass)jRoot);
                     break;
                 case "products_catalog":
-                    HandleStoreData((JSONClass)jRoot);
+                    HandleStoreData(jRoot);
                     break;
                 case "my_info":
                     HandleMyInfo(jRoot);

@@ -421,7 +421,7 @@ namespace com.zalrenix.dalretro.ui{
             } else {
                 hideResource(mirageInnerObj.transform.parent.gameObject);
             }
-            GameObject prefabPokerTable = (GameObject)Instantiate(Resources.Load<GameObject>(PokerData.Instance.pokerResourcePath));
+            GameObject prefabPokerTable = Instantiate(Resources.Load<GameObject>(PokerData.Instance.pokerResourcePath));
         }
 
         //Rejoin Dialog Event Hanlder
@@ -468,7 +468,7 @@ namespace com.zalrenix.dalretro.ui{
         public void showResource(string resPath, ref GameObject resObj) {
             if (resObj == null) {
                 GameObject resObjTemp = Resources.Load<GameObject>(resPath);
-                resObj = (GameObject)Instantiate(resObjTemp);
+                resObj = Instantiate(resObjTemp);
             }
             resObj.SetActive(true);
         }

@@ -20,7 +20,7 @@ namespace com.zalrenix.dalretro.util
             {
                 GameObject gameObj = Resources.Load<GameObject>(resourcePath);
                 if (gameObj != null)
-                    loadedObjs.Add((GameObject)GameObject.Instantiate(gameObj));
+                    loadedObjs.Add(GameObject.Instantiate(gameObj));
                 else
                     CDebug.Casino.Alert("Loading Object through resource path fails.  " + resourcePath);
             }
