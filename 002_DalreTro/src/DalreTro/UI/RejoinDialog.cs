@@ -73,10 +73,10 @@ namespace DalreTro.UI
 
 				buyInSlider.minValue = 20;
 				buyInSlider.value = buyInSlider.minValue;
-				int mbuyInAmount = (int)(20 * dialogInfo.stakesMin);
-				this.mbuyInAmount = mbuyInAmount - (mbuyInAmount % dialogInfo.stakesMin);
+				int amount = (int)(20 * dialogInfo.stakesMin);
+				this.mbuyInAmount = amount - (amount % dialogInfo.stakesMin);
 				string c;
-				if (mbuyInAmount > dialogInfo.bankroll) {
+				if (amount > dialogInfo.bankroll) {
 					c = "#ff0000ff";
 					playButton.interactable = false;
 				}
@@ -111,9 +111,9 @@ namespace DalreTro.UI
 
 		public void OnBuyInValueChanged (float sliderValue)
 		{
-			int mbuyInAmount = (int)(sliderValue * dialogInfo.stakesMin);
+			int amount = (int)(sliderValue * dialogInfo.stakesMin);
 			string c;
-			if (mbuyInAmount > dialogInfo.bankroll) {
+			if (amount > dialogInfo.bankroll) {
 				c = "#ff0000ff";
 				playButton.interactable = false;
 			}
@@ -121,7 +121,7 @@ namespace DalreTro.UI
 				c = "#ffffffff";
 				playButton.interactable = true;
 			}
-			this.mbuyInAmount = mbuyInAmount - (mbuyInAmount % dialogInfo.stakesMin);
+			this.mbuyInAmount = amount - (amount % dialogInfo.stakesMin);
 			buyInAmountText.text = string.Format ("<color={0}>${1}</color>", c, this.mbuyInAmount.ToString ());
 		}
 

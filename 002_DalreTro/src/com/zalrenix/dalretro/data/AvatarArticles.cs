@@ -73,10 +73,10 @@ namespace com.zalrenix.dalretro.data
 			return -1;
 		}
 
-		private int GetArticlePriceInArticles (int articleID, EditAvtarManager.AvatarArticle[] tempArticle) {
-			for (int i = tempArticle.Length, j = 0; j < i; j++) {
-				if (articleID == tempArticle[j].articleID) {
-					return tempArticle[j].price;
+		private int GetArticlePriceInArticles (int articleID, EditAvtarManager.AvatarArticle[] articles) {
+			for (int i = articles.Length, j = 0; j < i; j++) {
+				if (articleID == articles[j].articleID) {
+					return articles[j].price;
 				}
 			}
 			return -1;

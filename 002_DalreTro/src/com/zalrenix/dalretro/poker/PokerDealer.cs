@@ -386,8 +386,8 @@ namespace com.zalrenix.dalretro.poker {
 			int seatIndex = seatCard / 10;
 			int cardIndex = seatCard % 10;
 									
-			var pInfos = rTableInfo.playerChart;
-			int playerIndex = pInfos [seatIndex];
+			var playerChart = rTableInfo.playerChart;
+			int playerIndex = playerChart [seatIndex];
 
 			var players = rTableInfo.playersInfo;
 			if (!players.ContainsKey (playerIndex) || !players [playerIndex].isActive) {

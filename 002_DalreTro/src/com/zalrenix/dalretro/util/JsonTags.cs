@@ -464,12 +464,12 @@ namespace com.zalrenix.dalretro.util
 			return jsonObj;
 		}
 		
-		public static JSONNode GetOtherplayerInfoRequest(string playerInfo)
+		public static JSONNode GetOtherplayerInfoRequest(string playerId)
 		{
 			JSONClass jsonObj = new JSONClass();
 			
 			jsonObj.Add(REQUEST_TYPE, OTHER_PLAYER_INFO);
-			jsonObj.Add(PLAYER_ID, playerInfo);
+			jsonObj.Add(PLAYER_ID, playerId);
 			
 			return jsonObj;
 		}
