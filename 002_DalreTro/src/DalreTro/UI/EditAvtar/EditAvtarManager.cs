@@ -290,13 +290,13 @@ namespace DalreTro.UI.EditAvtar
         {
           int tempVal = int.Parse( accessoryObj.name );
           int tempId = 0;
-          if ( tempVal < 2 )
+          if ( tempVal < SHORT_HAIR_TYPE )
           {
             tempId = info.accessory_1[tempVal].articleID;
           }
           else
           {
-            tempId = info.accessory_2[tempVal - 2].articleID;
+            tempId = info.accessory_2[tempVal - SHORT_HAIR_TYPE].articleID;
           }
 
           if ( isBought( tempId, info.articleOwned ) || accessoriesPrice[i] == 0 )
@@ -429,7 +429,7 @@ namespace DalreTro.UI.EditAvtar
 
     private void ChangeGlassFocus( string name )
     {
-      for ( int i = 7; i < accessoriesContainer.transform.childCount; i++ )
+      for ( int i = GLASS_TYPE; i < accessoriesContainer.transform.childCount; i++ )
       {
         GameObject accessoryButton = accessoriesContainer.transform.GetChild( i ).gameObject;
         if ( accessoryButton.name == name )
@@ -859,7 +859,7 @@ namespace DalreTro.UI.EditAvtar
           }
           else
           {
-            MakeCodeForGlasses( accessoryIndex - 7, ref info );
+            MakeCodeForGlasses( accessoryIndex - GLASS_TYPE, ref info );
           }
         }
         else
@@ -870,7 +870,7 @@ namespace DalreTro.UI.EditAvtar
           }
           else
           {
-            MakeCodeForShortHairs( accessoryIndex - 2, ref info );
+            MakeCodeForShortHairs( accessoryIndex - SHORT_HAIR_TYPE, ref info );
           }
         }
       }
@@ -1067,7 +1067,7 @@ namespace DalreTro.UI.EditAvtar
           }
           else
           {
-            MakeCodeForGlasses( accessoryIndex - 7, ref info );
+            MakeCodeForGlasses( accessoryIndex - GLASS_TYPE, ref info );
           }
         }
         else
@@ -1078,7 +1078,7 @@ namespace DalreTro.UI.EditAvtar
           }
           else
           {
-            MakeCodeForShortHairs( accessoryIndex - 2, ref info );
+            MakeCodeForShortHairs( accessoryIndex - SHORT_HAIR_TYPE, ref info );
           }
         }
       }

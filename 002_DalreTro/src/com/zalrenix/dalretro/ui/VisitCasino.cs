@@ -120,15 +120,15 @@ public class AvatarMannequin :MonoBehaviour
 
 		switch (changedType) {
 
-		case 1001:
+		case DalreTro.UI.EditAvtar.EditAvtarManager.BOY_DRESS_CHANGE:
 			setTrigger ("handCuff");
 			break;
 
-		case 1002:
+		case DalreTro.UI.EditAvtar.EditAvtarManager.BOY_HAT_CHANGE:
 			setTrigger ("cap");
 			break;
 
-		case 1000:
+		case DalreTro.UI.EditAvtar.EditAvtarManager.GIRL_DRESS_CHANGE:
 			break;
 
 		}
