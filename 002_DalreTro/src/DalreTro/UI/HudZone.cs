@@ -262,8 +262,6 @@ namespace DalreTro.UI
         public string action;
         public float amount, toBetOrRaise, raiseOffset;
 
-        private static System.Collections.Generic.Dictionary<string, int> dh;
-
         public PlayerAction(string action, float amount)
         {
             this.action = action;
